@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the example does, on fresh data, and drives it without pacing.</summary>
+public static class TestGame
+{
+    /// <summary>A fresh run: new data folder, no server, a fixed random seed.</summary>
+    public static void Fresh(string serverUrl = "http://127.0.0.1:9")
+    {
+        Host.Reset();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl);
+        Environment.SetEnvironmentVariable("GAME_SERVER_TIMEOUT", "0.2");
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ludo-tests", Guid.NewGuid().ToString("N"));
+        SplashScreen.canGoToStartScene = false;
+        GlobalUtility.isInternet = GlobalUtility.isConnectedToAmazonServers = GlobalUtility.isLoggedInToFacebook = false;
+        EventSystem.current.currentSelectedGameObject = null;
+        UnityEngine.Random.InitState(7);
+        Scenes.RegisterAll();
+    }
+
+    /// <summary>Runs Splash until the Start menu is up and has started.</summary>
+    public static void ToStartMenu()
+    {
+        Host.LoadNow("Splash");
+        DateTime giveUp = DateTime.Now.AddSeconds(10);
+        while (Host.ActiveScene == "Splash" && DateTime.Now < giveUp)
+        {
+            Host.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.Equal("Start", Host.ActiveScene);
+        Host.Frame();
+    }
+
+    /// <summary>Restarts the program on the same data folder, as a user opening it again.</summary>
+    public static void Restart()
+    {
+        string data = Application.persistentDataPath;
+        Fresh();
+        Application.persistentDataPath = data;
+        ToStartMenu();
+    }
+
+    public static string Click(string path)
+    {
+        string said = Program.Click(path);
+        Host.Frame();
+        return said;
+    }
+
+    public static void Type(string path, string text) { Program.Command("type " + path + " " + text, Host.RunFrames); }
+
+    public static GameObject Find(string path) { return Program.Find(path); }
+}
