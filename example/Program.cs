@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
@@ -17,41 +18,62 @@ public static class Program
     public static void Main()
     {
         Scenes.RegisterAll();
-        Host.LoadNow("Splash");
-        while (Host.ActiveScene == "Splash" && !Host.QuitRequested)
-            RunPaced(1);
-        RunPaced(1);
-
-        string line;
-        while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+        ConcurrentQueue<string> typed = new ConcurrentQueue<string>();
+        bool inputEnded = false;
+        Thread reader = new Thread(() =>
         {
-            line = line.Trim();
-            if (line.Length == 0 || line.StartsWith("#"))
+            string line;
+            while ((line = Console.ReadLine()) != null)
+                typed.Enqueue(line);
+            inputEnded = true;
+        });
+        reader.IsBackground = true;
+        reader.Start();
+
+        Host.LoadNow("Splash");
+        SayScene();
+        Stopwatch clock = Stopwatch.StartNew();
+        long frames = 0;
+        int waitFrames = 0;
+        while (!Host.QuitRequested)
+        {
+            int loadsBefore = Host.ScenesLoaded;
+            Host.Frame();
+            frames++;
+            SayScene();
+            int ahead = (int)(frames * Host.FrameTime * 1000 - clock.ElapsedMilliseconds);
+            if (ahead > 0)
+                Thread.Sleep(ahead);
+
+            // Commands wait for the Start menu, for a scene just loaded to start, and for a wait.
+            if (Host.ActiveScene == "Splash" || Host.ScenesLoaded != loadsBefore)
                 continue;
-            Console.WriteLine("> " + line);
-            if (line == "quit")
+            if (waitFrames > 0)
+            {
+                waitFrames--;
+                continue;
+            }
+            string command;
+            if (!typed.TryDequeue(out command))
+            {
+                if (inputEnded && typed.IsEmpty)
+                    break;
+                continue;
+            }
+            command = command.Trim();
+            if (command.Length == 0 || command.StartsWith("#"))
+                continue;
+            Console.WriteLine("> " + command);
+            if (command == "quit")
                 break;
             try
             {
-                Console.WriteLine(Command(line, RunPaced));
+                Console.WriteLine(Command(command, n => waitFrames = n));
             }
             catch (Exception e)
             {
-                Console.WriteLine("Error: " + e);
+                Console.WriteLine("Error: " + e.Message);
             }
-        }
-    }
-
-    static void RunPaced(int frames)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        for (int i = 0; i < frames && !Host.QuitRequested; i++)
-        {
-            Host.Frame();
-            SayScene();
-            int ahead = (int)((i + 1) * Host.FrameTime * 1000 - clock.ElapsedMilliseconds);
-            if (ahead > 0)
-                Thread.Sleep(ahead);
         }
     }
 
@@ -64,18 +86,19 @@ public static class Program
         }
     }
 
-    /// <summary>Carries out one command; runFrames runs the frames that follow it.</summary>
+    /// <summary>
+    /// Carries out one command. A wait hands its number of frames to runFrames; the others run no
+    /// frames themselves.
+    /// </summary>
     public static string Command(string line, Action<int> runFrames)
     {
         string[] words = line.Split(' ');
         string verb = words[0];
         string rest = line.Substring(verb.Length).Trim();
-        string result;
         switch (verb)
         {
             case "click":
-                result = Click(rest);
-                break;
+                return Click(rest);
             case "type":
             {
                 int split = rest.LastIndexOf(' ');
@@ -84,16 +107,14 @@ public static class Program
                 InputField field = Find(path).GetComponent<InputField>();
                 field.text = text;
                 field.onEndEdit.Invoke(text);
-                result = "typed \"" + text + "\"";
-                break;
+                return "typed \"" + text + "\"";
             }
             case "pick":
             {
                 int split = rest.LastIndexOf(' ');
                 Dropdown dropdown = Find(rest.Substring(0, split)).GetComponent<Dropdown>();
                 dropdown.value = int.Parse(rest.Substring(split + 1));
-                result = "picked " + dropdown.options[dropdown.value].text;
-                break;
+                return "picked " + dropdown.options[dropdown.value].text;
             }
             case "wait":
                 runFrames((int)Math.Round(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) / Host.FrameTime));
@@ -103,8 +124,6 @@ public static class Program
             default:
                 return "Unknown command. Use click, type, pick, wait, show or quit.";
         }
-        runFrames(1);
-        return result;
     }
 
     public static GameObject Find(string path)
@@ -159,6 +178,9 @@ public static class Program
         Dropdown dropdown = go.GetComponent<Dropdown>();
         if (dropdown != null && dropdown.options.Count > 0)
             text.Append(" picked \"").Append(dropdown.options[dropdown.value].text).Append('"');
+        PieceScript piece = go.GetComponent<PieceScript>();
+        if (piece != null)
+            text.Append(piece.currentlyPlacedID == 0 ? " in the yard" : " on square " + piece.currentlyPlacedID);
         Button button = go.GetComponent<Button>();
         if (button != null && !button.interactable)
             text.Append(" (not interactable)");

@@ -21,6 +21,18 @@ public static class TestGame
         EventSystem.current.currentSelectedGameObject = null;
         UnityEngine.Random.InitState(7);
         Scenes.RegisterAll();
+        printed = new StringWriter();
+        Console.SetOut(printed);
+    }
+
+    static StringWriter printed = new StringWriter();
+
+    /// <summary>What the game has printed since the last call (sounds, alerts, services).</summary>
+    public static string Printed()
+    {
+        string text = printed.ToString();
+        printed.GetStringBuilder().Clear();
+        return text;
     }
 
     /// <summary>Runs Splash until the Start menu is up and has started.</summary>
@@ -49,11 +61,24 @@ public static class TestGame
     public static string Click(string path)
     {
         string said = Program.Click(path);
-        Host.Frame();
+        Settle();
         return said;
     }
 
-    public static void Type(string path, string text) { Program.Command("type " + path + " " + text, Host.RunFrames); }
+    public static void Type(string path, string text)
+    {
+        Program.Command("type " + path + " " + text, Host.RunFrames);
+        Settle();
+    }
+
+    /// <summary>Runs a frame, and one more when it loaded a scene, so the new scene has started.</summary>
+    public static void Settle()
+    {
+        int loads = Host.ScenesLoaded;
+        Host.Frame();
+        if (Host.ScenesLoaded != loads)
+            Host.Frame();
+    }
 
     public static GameObject Find(string path) { return Program.Find(path); }
 }

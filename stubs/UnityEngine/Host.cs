@@ -27,6 +27,8 @@ namespace UnityEngine
         static bool building;
 
         public static string ActiveScene { get; private set; }
+        /// <summary>Counts the scene loads, so the host can tell a reload of the same scene.</summary>
+        public static int ScenesLoaded { get; private set; }
         public static bool QuitRequested { get; internal set; }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
@@ -52,6 +54,7 @@ namespace UnityEngine
             foreach (GameObject root in roots.ToList())
                 if (!root.keptOnLoad) DestroyNow(root);
             ActiveScene = name;
+            ScenesLoaded++;
             building = true;
             try { scenes[name](); }
             finally { building = false; }

@@ -1,0 +1,96 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MoveRuleTests
+{
+    [Fact]
+    public void LeavingTheYardTakesASixOntoTheStartingPointAndTheSixGivesAnotherTurn()
+    {
+        Ludo.StartLocal(2);
+        Assert.Equal("Blue", Ludo.Turn);
+        Ludo.Roll(5);
+        Assert.DoesNotContain(Enumerable.Range(1, 4), n => Ludo.Piece("Blue", n).canMove);
+        Assert.Equal("Green", Ludo.Turn);
+
+        Ludo.Roll(6);
+        Assert.Equal(27, Ludo.Piece("Green", 1).nextID);
+        Ludo.Move("Green", 1);
+        Assert.Equal(LM_Global.greenStartingPoint, Ludo.Piece("Green", 1).currentlyPlacedID);
+        Assert.Equal(1, Ludo.Piece("Green", 1).totalMoved);
+        Assert.Equal(LM_Global.FindBlankPlaceGameObjectByID(27).transform.localPosition, Ludo.Piece("Green", 1).transform.localPosition);
+        Assert.Equal("Green", Ludo.Turn);
+    }
+
+    [Fact]
+    public void MovesWrapAfterFiftyTwoAndTurnIntoTheColoursOwnColumn()
+    {
+        Ludo.StartLocal(4);
+        Ludo.Place("Blue", 1, 49);
+        Ludo.Roll(4);
+        Host.RunSeconds(1);
+        Assert.Equal(54, Ludo.Piece("Blue", 1).currentlyPlacedID);
+
+        Assert.Equal("Red", Ludo.Turn);
+        Ludo.Place("Red", 1, 50);
+        Ludo.Roll(4);
+        Host.RunSeconds(1);
+        Assert.Equal(2, Ludo.Piece("Red", 1).currentlyPlacedID);
+        Assert.Equal(14, Ludo.Piece("Red", 1).totalMoved);
+    }
+
+    [Fact]
+    public void APieceNeverMovesPastTheLastSquareAndReachingItGivesAnotherTurn()
+    {
+        Ludo.StartLocal(4);
+        Ludo.Place("Blue", 1, 56);
+        Ludo.Roll(3);
+        Assert.False(Ludo.Piece("Blue", 1).canMove);
+        Assert.Equal("Red", Ludo.Turn);
+
+        Host.RunSeconds(0.5f);
+        Ludo.Roll(1);
+        Ludo.Roll(1);
+        Ludo.Roll(1);
+        Assert.Equal("Blue", Ludo.Turn);
+        TestGame.Printed();
+        Ludo.Roll(2);
+        Host.RunSeconds(1);
+        Assert.Equal(58, Ludo.Piece("Blue", 1).currentlyPlacedID);
+        Assert.Equal(1, LM_Global.totalBlueInEnd);
+        Assert.Contains("Sound: reached home", TestGame.Printed());
+        Assert.Equal("Blue", Ludo.Turn);
+    }
+
+    [Fact]
+    public void LandingOnAnOpponentSendsItHomeExceptOnASafeSquare()
+    {
+        Ludo.StartLocal(2);
+        Ludo.Place("Blue", 1, 5);
+        Ludo.Place("Green", 1, 8);
+        Ludo.Place("Green", 2, 9);
+        Vector3 yard = TestGame.Find("Canvas/Board/Green Home").transform.localPosition + new Vector3(-50, -50, 0);
+        TestGame.Printed();
+
+        Ludo.Roll(3);
+        Host.RunSeconds(2);
+        Assert.Equal(8, Ludo.Piece("Blue", 1).currentlyPlacedID);
+        Assert.Equal(0, Ludo.Piece("Green", 1).currentlyPlacedID);
+        Assert.Equal(0, Ludo.Piece("Green", 1).totalMoved);
+        Assert.Equal(yard, Ludo.Piece("Green", 1).transform.localPosition);
+        Assert.Contains("Sound: go back to home after killed", TestGame.Printed());
+        Assert.Equal("Blue", Ludo.Turn);
+
+        Ludo.Roll(1);
+        Host.RunSeconds(1);
+        Assert.Equal(9, Ludo.Piece("Blue", 1).currentlyPlacedID);
+        Assert.Equal(9, Ludo.Piece("Green", 2).currentlyPlacedID);
+        Assert.Contains("Sound: landed on safe place", TestGame.Printed());
+        Assert.Equal("Green", Ludo.Turn);
+
+        // Two pieces on one square sit side by side, smaller.
+        Vector3 first = Ludo.Piece("Blue", 1).transform.localPosition, second = Ludo.Piece("Green", 2).transform.localPosition;
+        Assert.NotEqual(first.x, second.x);
+        Assert.Equal(0.6f, Ludo.Piece("Green", 2).transform.localScale.x, 3);
+    }
+}
