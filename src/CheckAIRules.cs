@@ -59,7 +59,7 @@ public class CheckAIRules: MonoBehaviour
 			   myPiece.currentlyPlacedID == LM_Global.yellowStartingPoint ||
 			   myPiece.currentlyPlacedID == LM_Global.blueStar ||
 			   myPiece.currentlyPlacedID == LM_Global.redStar ||
-			   myPiece.currentlyPlacedID == LM_Global.blueStar ||
+			   myPiece.currentlyPlacedID == LM_Global.greenStar ||
 			   myPiece.currentlyPlacedID == LM_Global.yellowStar) {
 
 				//Cancel this rule
@@ -314,7 +314,7 @@ public class CheckAIRules: MonoBehaviour
 				myPiece.nextID == LM_Global.yellowStartingPoint ||
 				myPiece.nextID == LM_Global.blueStar ||
 				myPiece.nextID == LM_Global.redStar ||
-				myPiece.nextID == LM_Global.blueStar ||
+				myPiece.nextID == LM_Global.greenStar ||
 				myPiece.nextID == LM_Global.yellowStar) {
 
 				shouldMoveFromRuleFive = true;
@@ -354,7 +354,7 @@ public class CheckAIRules: MonoBehaviour
 				myPiece.currentlyPlacedID == LM_Global.yellowStartingPoint ||
 				myPiece.currentlyPlacedID == LM_Global.blueStar ||
 				myPiece.currentlyPlacedID == LM_Global.redStar ||
-				myPiece.currentlyPlacedID == LM_Global.blueStar ||
+				myPiece.currentlyPlacedID == LM_Global.greenStar ||
 				myPiece.currentlyPlacedID == LM_Global.yellowStar) {
 
 				//Cancel this rule
@@ -479,7 +479,7 @@ public class CheckAIRules: MonoBehaviour
 			   myPiece.currentlyPlacedID == LM_Global.yellowStartingPoint ||
 			   myPiece.currentlyPlacedID == LM_Global.blueStar ||
 			   myPiece.currentlyPlacedID == LM_Global.redStar ||
-			   myPiece.currentlyPlacedID == LM_Global.blueStar ||
+			   myPiece.currentlyPlacedID == LM_Global.greenStar ||
 			   myPiece.currentlyPlacedID == LM_Global.yellowStar) {
 
 				//Cancel this rule

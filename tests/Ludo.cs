@@ -21,6 +21,37 @@ public static class Ludo
         Host.Frame();
     }
 
+    /// <summary>Starts a match against the computer with the prefs the Vs Computer menu writes.</summary>
+    public static void StartComputer(int players, string userColor)
+    {
+        TestGame.Fresh();
+        TestGame.ToStartMenu();
+        GarvovoPrefs.SetString("UserControlled", userColor);
+        GarvovoPrefs.SetString("LM_TwoPlayers_ColorSet", userColor == "Blue" || userColor == "Green" ? "Blue-Green" : "Red-Yellow");
+        GarvovoPrefs.SetInt("IsComputerGame", 1);
+        GarvovoPrefs.SetInt("NumberOfLocalPlayers", players);
+        GarvovoPrefs.SetInt("IsOnlineMultiplayer", 0);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Local_Multiplayer");
+        TestGame.Settle();
+        Host.Frame();
+    }
+
+    /// <summary>
+    /// Plays until the game is over, the user's colour rolling and moving its furthest piece and
+    /// the computer playing by itself.
+    /// </summary>
+    public static void PlayAgainstComputerToTheEnd(string userColor)
+    {
+        for (int i = 0; i < 100000 && !LM_Global.isGameOver; i++)
+        {
+            if (Turn == userColor && TestGame.Find(TurnPanel + "/" + userColor + " Turn").GetComponent<Button>().interactable)
+                PlayTurn();
+            else
+                Host.Frame();
+        }
+        Host.RunSeconds(1);
+    }
+
     public static string Turn
     {
         get { return LM_Global.isBlueTurn ? "Blue" : LM_Global.isRedTurn ? "Red" : LM_Global.isGreenTurn ? "Green" : LM_Global.isYellowTurn ? "Yellow" : null; }
