@@ -904,6 +904,7 @@ public class StartMainCamera : MonoBehaviour
         else
         {
             profilePanel.SetActive(false);
+            GarvovoPrefs.SetInt("IsLoggedIn", 1);
             NPBinding.UI.ShowAlertDialogWithSingleButton("No Internet.!", "Your data is saved locally. It will not be updated on servers since you are not connected to internet."
                                                             , "OK", delegate (string _buttonPressed)
                                                             {
