@@ -102,7 +102,8 @@ public class GlobalUtility : MonoBehaviour
         socket = new SocketIO(url, new SocketIOOptions { Reconnection = true, ReconnectionAttempts = int.MaxValue });
         socket.OnConnected += (sender, e) => mainThreadQueue.Enqueue(Connected);
         socket.OnDisconnected += (sender, reason) => mainThreadQueue.Enqueue(ConnectionLost);
-        socket.On("connected", response => OnMainThread(response, ServerWelcome));
+        TaskCompletionSource<bool> welcomed = new TaskCompletionSource<bool>();
+        socket.On("connected", response => { OnMainThread(response, ServerWelcome); welcomed.TrySetResult(true); });
         socket.On("userUpdated", response => OnMainThread(response, UserUpdated));
         socket.On("joinedRoom", response => OnMainThread(response, JoinedRoom));
         socket.On("privateRoomCreated", response => OnMainThread(response, PrivateRoomCreated));
@@ -112,8 +113,8 @@ public class GlobalUtility : MonoBehaviour
         socket.On("playerDropped", response => OnMainThread(response, data => PutGameOnHold()));
         socket.On("playerLeft", response => OnMainThread(response, PlayerLeft));
 
-        Task connecting = socket.ConnectAsync();
-        Task.WhenAny(connecting, Task.Delay(TimeSpan.FromSeconds(timeout))).ContinueWith(t => mainThreadQueue.Enqueue(() =>
+        socket.ConnectAsync();
+        Task.WhenAny(welcomed.Task, Task.Delay(TimeSpan.FromSeconds(timeout))).ContinueWith(t => mainThreadQueue.Enqueue(() =>
         {
             if (!isConnectedToAmazonServers)
                 Debug.Log("Game server did not answer. Playing offline.");

@@ -26,6 +26,11 @@ public static class Ludo
     {
         TestGame.Fresh();
         TestGame.ToStartMenu();
+        StartComputerScene(players, userColor);
+    }
+
+    public static void StartComputerScene(int players, string userColor)
+    {
         GarvovoPrefs.SetString("UserControlled", userColor);
         GarvovoPrefs.SetString("LM_TwoPlayers_ColorSet", userColor == "Blue" || userColor == "Green" ? "Blue-Green" : "Red-Yellow");
         GarvovoPrefs.SetInt("IsComputerGame", 1);

@@ -14,7 +14,7 @@ public static class TestGame
     {
         Host.Reset();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl);
-        Environment.SetEnvironmentVariable("GAME_SERVER_TIMEOUT", "0.2");
+        Environment.SetEnvironmentVariable("GAME_SERVER_TIMEOUT", serverUrl.EndsWith(":9") ? "0.2" : "5");
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ludo-tests", Guid.NewGuid().ToString("N"));
         SplashScreen.canGoToStartScene = false;
         GlobalUtility.isInternet = GlobalUtility.isConnectedToAmazonServers = GlobalUtility.isLoggedInToFacebook = false;
@@ -50,12 +50,24 @@ public static class TestGame
     }
 
     /// <summary>Restarts the program on the same data folder, as a user opening it again.</summary>
-    public static void Restart()
+    public static void Restart(string serverUrl = "http://127.0.0.1:9")
     {
         string data = Application.persistentDataPath;
-        Fresh();
+        Fresh(serverUrl);
         Application.persistentDataPath = data;
         ToStartMenu();
+    }
+
+    /// <summary>Runs frames, with a little real time between them, until the condition holds.</summary>
+    public static void WaitFor(Func<bool> condition, double seconds = 10)
+    {
+        DateTime giveUp = DateTime.Now.AddSeconds(seconds);
+        while (!condition() && DateTime.Now < giveUp)
+        {
+            Host.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.True(condition(), "waited " + seconds + " s in vain");
     }
 
     public static string Click(string path)
