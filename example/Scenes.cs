@@ -352,11 +352,17 @@ public static class Scenes
                     arrow.computerPiecePosition = Go(root + "/Computer Piece Position").transform;
                 }
                 if (panel == "Online Turn")
+                {
                     Txt(dice + "/message box/Text", "");
+                    Hidden(dice + "/message box");
+                }
             }
             if (panel == "2 Player Online Turn")
                 foreach (string box in new[] { "message box", "message box opponent" })
+                {
                     Txt(root + "/BG/" + box + "/Text", "");
+                    Hidden(root + "/BG/" + box);
+                }
             Hidden(root);
         }
         foreach (string panel in new[] { "Turn", "2 Player Computer Turn" })

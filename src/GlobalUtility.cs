@@ -77,6 +77,11 @@ public class GlobalUtility : MonoBehaviour
         ConnectToServer();
     }
 
+    void OnDestroy()
+    {
+        socket.Dispose();
+    }
+
     void Update()
     {
         Action action;
@@ -285,7 +290,7 @@ public class GlobalUtility : MonoBehaviour
 
     /// <summary>
     /// Every user of the room but this one becomes an opponent, in the server's order, and the
-    /// menu that asked is told of each.
+    /// menu that asked is told of each. In Ludo the user plays the colour of its seat.
     /// </summary>
     void JoinedRoom(JObject data)
     {
@@ -293,6 +298,13 @@ public class GlobalUtility : MonoBehaviour
         roomID = int.Parse(room.roomID);
         StartMainCamera menu = FindMenu<StartMainCamera>();
         SL_StartMainCamera slMenu = FindMenu<SL_StartMainCamera>();
+        if (menu != null)
+        {
+            // Every board must agree, so the seats take the colours in the room's order.
+            string[] seatColors = room.user.Length == 2 ? new[] { "Blue", "Green" } : new[] { "Blue", "Red", "Green", "Yellow" };
+            GarvovoPrefs.SetString("UserControlled", seatColors[Array.FindIndex(room.user, u => u.user_id == id)]);
+            GarvovoPrefs.SetString("LM_TwoPlayers_ColorSet", "Blue-Green");
+        }
         int opponentNumber = 0;
         foreach (JoinedRoomUser user in room.user)
         {
@@ -311,7 +323,6 @@ public class GlobalUtility : MonoBehaviour
     void PlayerLeft(JObject data)
     {
         Debug.Log("Player " + data["user_id"] + " left the room.");
-        PutGameOnHold();
     }
 
     static T FindMenu<T>() where T : MonoBehaviour

@@ -31,7 +31,13 @@ public class PieceScript : MonoBehaviour
         yardPosition = transform.localPosition;
         originalScale = transform.localScale;
         currentColorString = isBluePiece ? "Blue" : isRedPiece ? "Red" : isGreenPiece ? "Green" : "Yellow";
-        GetComponent<Button>().onClick.AddListener(PieceClicked);
+        // A click on the screen moves only the user's own pieces; the computer's and a remote
+        // player's moves call PieceClicked themselves.
+        GetComponent<Button>().onClick.AddListener(() =>
+        {
+            if (IsUserControlled())
+                PieceClicked();
+        });
     }
 
     int StartingPoint

@@ -38,21 +38,11 @@ public class LocalMatchTests
 
 public class MatchEndTests
 {
-    static void FinishAllButOne(string color)
-    {
-        int last = color == "Blue" ? 58 : color == "Red" ? 64 : color == "Green" ? 70 : 76;
-        for (int n = 1; n <= 3; n++)
-            Ludo.Place(color, n, last, 57);
-        Ludo.Place(color, 4, last - 1, 56);
-        if (color == "Blue") LM_Global.totalBlueInEnd = 3;
-        if (color == "Red") LM_Global.totalRedInEnd = 3;
-    }
-
     [Fact]
     public void InFourPlayersAFinishedColourTakesFirstPlaceAndIsSkippedAfterwards()
     {
         Ludo.StartLocal(4);
-        FinishAllButOne("Blue");
+        Ludo.FinishAllButOne("Blue");
         Ludo.Roll(1);
         Host.RunSeconds(1);
         Assert.Equal("Player 1", LM_Global.winner1Name);
@@ -68,7 +58,7 @@ public class MatchEndTests
     public void EndScreenReplaysMenusAndTheExitDialogLeaves()
     {
         Ludo.StartLocal(2);
-        FinishAllButOne("Blue");
+        Ludo.FinishAllButOne("Blue");
         Ludo.Roll(1);
         Host.RunSeconds(1);
         Assert.True(LM_Global.isGameOver);
@@ -91,7 +81,7 @@ public class MatchEndTests
         Assert.Equal("Start", Host.ActiveScene);
 
         Ludo.StartLocal(2);
-        FinishAllButOne("Blue");
+        Ludo.FinishAllButOne("Blue");
         Ludo.Roll(1);
         Host.RunSeconds(1);
         TestGame.Click("Canvas/Game Complete/Menu");

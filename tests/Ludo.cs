@@ -62,7 +62,10 @@ public static class Ludo
         get { return LM_Global.isBlueTurn ? "Blue" : LM_Global.isRedTurn ? "Red" : LM_Global.isGreenTurn ? "Green" : LM_Global.isYellowTurn ? "Yellow" : null; }
     }
 
-    public static string TurnPanel { get { return GameObject.Find("Canvas/Turn") != null ? "Canvas/Turn" : GameObject.Find("Canvas/2 Player Computer Turn") != null ? "Canvas/2 Player Computer Turn" : "Canvas/Online Turn"; } }
+    public static string TurnPanel
+    {
+        get { return new[] { "Canvas/Turn", "Canvas/2 Player Computer Turn", "Canvas/Online Turn", "Canvas/2 Player Online Turn" }.First(p => GameObject.Find(p) != null); }
+    }
 
     public static PieceScript Piece(string color, int number)
     {
@@ -76,6 +79,17 @@ public static class Ludo
         piece.currentlyPlacedID = squareID;
         piece.totalMoved = totalMoved;
         piece.transform.localPosition = LM_Global.FindBlankPlaceGameObjectByID(squareID).transform.localPosition;
+    }
+
+    /// <summary>Three pieces of the colour at the end and the fourth one square before it.</summary>
+    public static void FinishAllButOne(string color)
+    {
+        int last = color == "Blue" ? 58 : color == "Red" ? 64 : color == "Green" ? 70 : 76;
+        for (int n = 1; n <= 3; n++)
+            Place(color, n, last, 57);
+        Place(color, 4, last - 1, 56);
+        if (color == "Blue") LM_Global.totalBlueInEnd = 3;
+        if (color == "Red") LM_Global.totalRedInEnd = 3;
     }
 
     /// <summary>Clicks the dice of the colour on turn (the next roll forced when value &gt; 0) and waits for the roll to be read.</summary>

@@ -147,7 +147,11 @@ namespace UnityEngine
                 foreach (GameObject g in Subtree(go).ToList())
                 {
                     g.destroyed = true;
-                    foreach (Component c in g.components) c.destroyed = true;
+                    foreach (Component c in g.components)
+                    {
+                        c.destroyed = true;
+                        if (c is MonoBehaviour mb && mb.awoken) mb.Send("OnDestroy");
+                    }
                 }
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
                 else roots.Remove(go);
@@ -156,6 +160,7 @@ namespace UnityEngine
             {
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
+                if (c is MonoBehaviour mb && mb.awoken) mb.Send("OnDestroy");
             }
             invokes.RemoveAll(s => s.owner.destroyed);
             coroutines.RemoveAll(k => k.owner.destroyed);

@@ -80,12 +80,14 @@ io.on('connection', (socket) => {
     socket.emit('userUpdated', { user_id: user.id, name: user.name, coin: user.coin, is_blocked: user.is_blocked });
   });
 
-  // Each change of a user's name, country or coins is logged as "user <id> <field> <value>".
+  // A change of name, country or coins applies to the user of this socket, once registered, and
+  // is logged as "user <id> <field> <value>".
   for (const [event, field] of [['updateUserNameOnServers', 'name'], ['updateCountryOnServers', 'country'], ['addCoins', 'coin']]) {
     socket.on(event, (data) => {
-      const d = parse(data);
-      userFor(socket, d.user_id)[field] = d[field];
-      console.log(`user ${d.user_id} ${field} ${d[field]}`);
+      const user = users.get(String(socket.data.userId));
+      if (!user) return;
+      user[field] = parse(data)[field];
+      console.log(`user ${user.id} ${field} ${user[field]}`);
     });
   }
 

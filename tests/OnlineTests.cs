@@ -1,0 +1,206 @@
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class RoomRuleTests
+{
+    static RoomData Room(RemotePlayer p, string players, string coin)
+    {
+        return new RoomData { uID = p.Id, required_player = players, connected_player = "1", is_open = "1", coin = coin };
+    }
+
+    [Fact]
+    public void RandomRoomsPairByGamePlayerCountAndFeeAndRelayToTheOthersOnly()
+    {
+        using (GameServer server = new GameServer())
+        using (RemotePlayer ann = new RemotePlayer(server.Url, "Ann"))
+        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
+        using (RemotePlayer cid = new RemotePlayer(server.Url, "Cid"))
+        using (RemotePlayer dan = new RemotePlayer(server.Url, "Dan"))
+        {
+            ann.Emit("requestForJoinRoom", Room(ann, "2", "100"));
+            bob.Emit("requestForJoinRoom", Room(bob, "2", "500"));
+            cid.Emit("sL_RequestForJoinRoom", Room(cid, "2", "100"));
+            dan.Emit("requestForJoinRoom", Room(dan, "2", "100"));
+            JoinedRoomData room = dan.WaitFor("joinedRoom").ToObject<JoinedRoomData>();
+            Assert.Equal(new[] { "Ann", "Dan" }, new[] { room.user[0].name, room.user[1].name });
+            Assert.Equal(room.roomID, (string)ann.WaitFor("joinedRoom")["roomID"]);
+            Thread.Sleep(200);
+            Assert.False(bob.Got("joinedRoom") || cid.Got("joinedRoom"));
+
+            ann.Emit("transferChatData", new ChatDataToTransfer { room_id = room.roomID, from_player_id = ann.Id, message_id = "3" });
+            Assert.Equal("3", (string)dan.WaitFor("transferChatData")["message_id"]);
+            Thread.Sleep(200);
+            Assert.False(ann.Got("transferChatData") || bob.Got("transferChatData"));
+
+            dan.Emit("leaveRoom", new LeaveRoomData { rID = room.roomID, uID = dan.Id });
+            Assert.Equal(dan.Id, (string)ann.WaitFor("playerLeft")["user_id"]);
+        }
+    }
+
+    [Fact]
+    public void PrivateRoomsAreJoinedByTheirCodeOnlyAndADropIsTold()
+    {
+        using (GameServer server = new GameServer())
+        using (RemotePlayer ann = new RemotePlayer(server.Url, "Ann"))
+        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
+        {
+            ann.Emit("requestForCreatingPrivateRoom", new CreatePrivateRoomData { uID = ann.Id, required_player = "2", connected_player = "1", is_open = "1", is_private = "1" });
+            string code = (string)ann.WaitFor("privateRoomCreated")["room_id"];
+            bob.Emit("requestForJoinRoom", Room(bob, "2", "100"));
+            bob.Emit("sL_RequestForJoiningPrivateRoom", new PrivateRoomData { room_id = code, uID = bob.Id, is_private = "1" });
+            Thread.Sleep(300);
+            Assert.False(ann.Got("joinedRoom"));
+
+            bob.Emit("leaveRoom", new LeaveRoomData { uID = bob.Id });
+            bob.Emit("requestForJoiningPrivateRoom", new PrivateRoomData { room_id = code, uID = bob.Id, is_private = "1" });
+            Assert.Equal(code, (string)ann.WaitFor("joinedRoom")["roomID"]);
+            bob.Dispose();
+            Assert.Equal(bob.Id, (string)ann.WaitFor("playerDropped")["user_id"]);
+        }
+    }
+}
+
+public class OnlineMatchTests
+{
+    /// <summary>The game registers as a guest with this name.</summary>
+    static void Register(GameServer server, string name)
+    {
+        TestGame.Fresh(server.Url);
+        TestGame.ToStartMenu();
+        TestGame.Click("Canvas/Login Panel/Guest");
+        TestGame.Type("Canvas/Profile Panel/Name", name);
+        TestGame.Click("Canvas/Profile Panel/Continue");
+        TestGame.WaitFor(() => GameObject.Find("Canvas/Profile Panel") == null);
+    }
+
+    /// <summary>Ann (the game) takes a 100-coin random room and Bob joins it; returns the room id.</summary>
+    static string MeetInARandomRoom(RemotePlayer bob)
+    {
+        TestGame.Click("Canvas/Menu/Online Multiplayer");
+        TestGame.Click("Canvas/VC Panel/Play");
+        TestGame.Click("Canvas/VC Panel/Play");
+        TestGame.Click("Canvas/Online Room Select/Room 100");
+        Assert.Equal((9900, "00 : 59"), (GarvovoPrefs.GetInt("TotalCoins"), TestGame.Find("Canvas/Online 2 Players/Timer/Text").GetComponent<Text>().text));
+        bob.Emit("requestForJoinRoom", new RoomData { uID = bob.Id, required_player = "2", connected_player = "1", is_open = "1", coin = "100" });
+        string room = (string)bob.WaitFor("joinedRoom")["roomID"];
+        TestGame.WaitFor(() => Host.ActiveScene == "Local_Multiplayer");
+        Host.RunFrames(2);
+        return room;
+    }
+
+    static string TextAt(string path) { return TestGame.Find(path).GetComponent<Text>().text; }
+
+    [Fact]
+    public void TwoPlayersMeetInARandomRoomPlayTheSameBoardAndChat()
+    {
+        using (GameServer server = new GameServer())
+        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
+        {
+            Register(server, "Ann");
+            string room = MeetInARandomRoom(bob);
+            Assert.Equal("Blue", GarvovoPrefs.GetString("UserControlled"));
+            Assert.Equal(bob.Id, Ludo.Piece("Green", 2).userServerID);
+            Assert.Equal("Canvas/2 Player Online Turn", Ludo.TurnPanel);
+
+            Ludo.Roll(6);
+            JObjectAssert(bob.WaitFor("transferCurrentTurnData"), "count", "6", "player_id", GlobalUtility.Instance.id);
+            Ludo.Move("Blue", 1);
+            JObjectAssert(bob.WaitFor("transferPieceMoveData"), "piece_id", "1", "count", "6");
+            Ludo.Roll(2);
+            Host.RunSeconds(1);
+            Assert.Equal(3, Ludo.Piece("Blue", 1).currentlyPlacedID);
+            Assert.Equal("Green", Ludo.Turn);
+            Assert.False(TestGame.Find("Canvas/2 Player Online Turn/Green Turn").GetComponent<Button>().interactable);
+
+            bob.Emit("transferCurrentTurnData", new UserTurnData { room_id = room, player_id = bob.Id, count = "6" });
+            bob.Emit("transferPieceMoveData", new UserMovedPieceData { room_id = room, player_id = bob.Id, piece_id = "2", count = "6" });
+            TestGame.WaitFor(() => Ludo.Piece("Green", 2).currentlyPlacedID == LM_Global.greenStartingPoint);
+            Assert.Equal(0, Ludo.Piece("Green", 1).currentlyPlacedID);
+
+            TestGame.Click("Canvas/2 Player Online Turn/Chat");
+            TestGame.Click("Canvas/Messages Panel/BG/All Messages/Hello!");
+            Assert.Equal("0", (string)bob.WaitFor("transferChatData")["message_id"]);
+            Assert.Equal("Hello!", TextAt("Canvas/2 Player Online Turn/BG/message box/Text"));
+            bob.Emit("transferChatData", new ChatDataToTransfer { room_id = room, from_player_id = bob.Id, message_id = "2" });
+            TestGame.WaitFor(() => GameObject.Find("Canvas/2 Player Online Turn/BG/message box opponent") != null);
+            Assert.Equal("Well played!", TextAt("Canvas/2 Player Online Turn/BG/message box opponent/Text"));
+
+            bob.Dispose();
+            TestGame.WaitFor(() => GlobalUtility.Instance.gameOnHold);
+        }
+    }
+
+    static void JObjectAssert(Newtonsoft.Json.Linq.JObject data, string key1, string value1, string key2, string value2)
+    {
+        Assert.Equal((value1, value2), ((string)data[key1], (string)data[key2]));
+    }
+
+    [Fact]
+    public void APrivateRoomCodeIsShownAndTheOtherPlayerJoinsByIt()
+    {
+        using (GameServer server = new GameServer())
+        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
+        {
+            Register(server, "Ann");
+            TestGame.Click("Canvas/Menu/Play With Friends");
+            TestGame.Click("Canvas/Create Or Join Room Panel/Create");
+            Assert.Equal(9900, GarvovoPrefs.GetInt("TotalCoins"));
+            TestGame.Click("Canvas/VC Panel/Play");
+            TestGame.Click("Canvas/VC Panel/Play");
+            TestGame.WaitFor(() => GlobalUtility.Instance.roomID != 0);
+            Host.Frame();
+            Assert.Equal("Room Code : " + GlobalUtility.Instance.roomID, TextAt("Canvas/Private Room Response/Data BG/Code"));
+            TestGame.Printed();
+            TestGame.Click("Canvas/Private Room Response/Share");
+            Assert.Contains("Room code is = " + GlobalUtility.Instance.roomID, TestGame.Printed());
+            TestGame.Click("Canvas/Private Room Response/Play");
+
+            bob.Emit("requestForJoiningPrivateRoom", new PrivateRoomData { room_id = "" + GlobalUtility.Instance.roomID, uID = bob.Id, is_private = "1" });
+            TestGame.WaitFor(() => Host.ActiveScene == "Local_Multiplayer");
+        }
+    }
+
+    [Fact]
+    public void AJoinerTypesTheCodeOfAnotherPlayersPrivateRoom()
+    {
+        using (GameServer server = new GameServer())
+        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
+        {
+            bob.Emit("requestForCreatingPrivateRoom", new CreatePrivateRoomData { uID = bob.Id, required_player = "2", connected_player = "1", is_open = "1", is_private = "1" });
+            string code = (string)bob.WaitFor("privateRoomCreated")["room_id"];
+            Register(server, "Ann");
+            TestGame.Click("Canvas/Menu/Play With Friends");
+            TestGame.Click("Canvas/Create Or Join Room Panel/Join");
+            TestGame.Type("Canvas/Private Room Join/Room Code", code);
+            TestGame.Click("Canvas/Private Room Join/Play");
+            TestGame.Click("Canvas/VC Panel/Play");
+            TestGame.Click("Canvas/VC Panel/Play");
+            TestGame.WaitFor(() => Host.ActiveScene == "Local_Multiplayer");
+            Host.RunFrames(2);
+            Assert.Equal(("Green", 9900), (GarvovoPrefs.GetString("UserControlled"), GarvovoPrefs.GetInt("TotalCoins")));
+            Assert.Equal("Blue", Ludo.Turn);
+            Assert.Equal(bob.Id, LM_Global.GetGameController().GetComponent<LM_TurnManager>().FindColorByID(bob.Id) == "Blue" ? bob.Id : null);
+        }
+    }
+
+    [Fact]
+    public void TheWinnerOfAnOnlineMatchIsPaidFromTheBetAndCounted()
+    {
+        using (GameServer server = new GameServer())
+        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
+        {
+            Register(server, "Ann");
+            MeetInARandomRoom(bob);
+            Ludo.FinishAllButOne("Blue");
+            TestGame.Printed();
+            Ludo.Roll(1);
+            Host.RunSeconds(1);
+            Assert.True(LM_Global.isGameOver);
+            Assert.Equal(("Ann", "Bob"), (LM_Global.winner1Name, LM_Global.winner2Name));
+            Assert.Equal((10150, 1), (GarvovoPrefs.GetInt("TotalCoins"), GarvovoPrefs.GetInt("LudoVSMultiplayer")));
+            Assert.Contains("Game services: score 1 to ludo_vs_multiplayer", TestGame.Printed());
+        }
+    }
+}
