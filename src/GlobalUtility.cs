@@ -233,38 +233,38 @@ public class GlobalUtility : MonoBehaviour
 
     public void RequestForJoinRoom(int requiredPlayers, int coin)
     {
-        isConnectedInRoom = true;
-        Emit("requestForJoinRoom", new RoomData { uID = id, required_player = string.Empty + requiredPlayers, connected_player = "1", is_open = "1", coin = string.Empty + coin });
+        EmitInRoom("requestForJoinRoom", new RoomData { uID = id, required_player = string.Empty + requiredPlayers, connected_player = "1", is_open = "1", coin = string.Empty + coin });
     }
 
     public void SL_RequestForJoinRoom(int requiredPlayers, int coin)
     {
-        isConnectedInRoom = true;
-        Emit("sL_RequestForJoinRoom", new RoomData { uID = id, required_player = string.Empty + requiredPlayers, connected_player = "1", is_open = "1", coin = string.Empty + coin });
+        EmitInRoom("sL_RequestForJoinRoom", new RoomData { uID = id, required_player = string.Empty + requiredPlayers, connected_player = "1", is_open = "1", coin = string.Empty + coin });
     }
 
     public void RequestForCreatingPrivateRoom(int requiredPlayers)
     {
-        isConnectedInRoom = true;
-        Emit("requestForCreatingPrivateRoom", new CreatePrivateRoomData { uID = id, required_player = string.Empty + requiredPlayers, connected_player = "1", is_open = "1", is_private = "1" });
+        EmitInRoom("requestForCreatingPrivateRoom", new CreatePrivateRoomData { uID = id, required_player = string.Empty + requiredPlayers, connected_player = "1", is_open = "1", is_private = "1" });
     }
 
     public void SL_RequestForCreatingPrivateRoom(int requiredPlayers)
     {
-        isConnectedInRoom = true;
-        Emit("sL_RequestForCreatingPrivateRoom", new CreatePrivateRoomData { uID = id, required_player = string.Empty + requiredPlayers, connected_player = "1", is_open = "1", is_private = "1" });
+        EmitInRoom("sL_RequestForCreatingPrivateRoom", new CreatePrivateRoomData { uID = id, required_player = string.Empty + requiredPlayers, connected_player = "1", is_open = "1", is_private = "1" });
     }
 
     public void RequestForJoiningPrivateRoom()
     {
-        isConnectedInRoom = true;
-        Emit("requestForJoiningPrivateRoom", new PrivateRoomData { room_id = string.Empty + roomID, uID = id, is_private = "1" });
+        EmitInRoom("requestForJoiningPrivateRoom", new PrivateRoomData { room_id = string.Empty + roomID, uID = id, is_private = "1" });
     }
 
     public void SL_RequestForJoiningPrivateRoom()
     {
+        EmitInRoom("sL_RequestForJoiningPrivateRoom", new PrivateRoomData { room_id = string.Empty + roomID, uID = id, is_private = "1" });
+    }
+
+    void EmitInRoom(string eventName, object data)
+    {
         isConnectedInRoom = true;
-        Emit("sL_RequestForJoiningPrivateRoom", new PrivateRoomData { room_id = string.Empty + roomID, uID = id, is_private = "1" });
+        Emit(eventName, data);
     }
 
     public void LeaveRoom()

@@ -19,7 +19,7 @@ public class ComputerGameTests
         Ludo.PlayAgainstComputerToTheEnd("Green");
 
         Assert.True(LM_Global.isGameOver);
-        Assert.Equal(4, LM_Global.totalGreenInEnd + LM_Global.totalBlueInEnd - System.Math.Min(LM_Global.totalGreenInEnd, LM_Global.totalBlueInEnd));
+        Assert.Equal(4, System.Math.Max(LM_Global.totalGreenInEnd, LM_Global.totalBlueInEnd));
         string printed = TestGame.Printed();
         Assert.Contains("rule", printed);
         if (LM_Global.winner1Name == "You")

@@ -181,7 +181,7 @@ public class OnlineMatchTests
             Host.RunFrames(2);
             Assert.Equal(("Green", 9900), (GarvovoPrefs.GetString("UserControlled"), GarvovoPrefs.GetInt("TotalCoins")));
             Assert.Equal("Blue", Ludo.Turn);
-            Assert.Equal(bob.Id, LM_Global.GetGameController().GetComponent<LM_TurnManager>().FindColorByID(bob.Id) == "Blue" ? bob.Id : null);
+            Assert.Equal("Blue", LM_Global.GetGameController().GetComponent<LM_TurnManager>().FindColorByID(bob.Id));
         }
     }
 
@@ -201,6 +201,23 @@ public class OnlineMatchTests
             Assert.Equal(("Ann", "Bob"), (LM_Global.winner1Name, LM_Global.winner2Name));
             Assert.Equal((10150, 1), (GarvovoPrefs.GetInt("TotalCoins"), GarvovoPrefs.GetInt("LudoVSMultiplayer")));
             Assert.Contains("Game services: score 1 to ludo_vs_multiplayer", TestGame.Printed());
+        }
+    }
+
+    [Fact]
+    public void SnakeAndLadderPlayersMeetInTheirOwnRandomRoom()
+    {
+        using (GameServer server = new GameServer())
+        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
+        {
+            Register(server, "Ann");
+            TestGame.Click("Canvas/Menu/Snake & Ladder");
+            TestGame.Click("Canvas/Menu/Online Multiplayer");
+            TestGame.Click("Canvas/Online Room Select/Room 500");
+            bob.Emit("requestForJoinRoom", new RoomData { uID = bob.Id, required_player = "2", connected_player = "1", is_open = "1", coin = "500" });
+            bob.Emit("sL_RequestForJoinRoom", new RoomData { uID = bob.Id, required_player = "2", connected_player = "1", is_open = "1", coin = "500" });
+            TestGame.WaitFor(() => Host.ActiveScene == "SL_Local_Multiplayer");
+            Assert.Equal(("Bob", 9500), (GlobalUtility.Instance.opponents[0].name, GarvovoPrefs.GetInt("TotalCoins")));
         }
     }
 }
