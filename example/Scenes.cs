@@ -49,7 +49,7 @@ public static class Scenes
     /// <summary>Panels the Ludo and the Snake &amp; Ladder menus share.</summary>
     class Menu
     {
-        public UnityAction back, play, showShop, purchase, createRoom, joinRoom, shareRoom;
+        public UnityAction back, play, purchase, createRoom, joinRoom, shareRoom;
     }
 
     static void OnlinePanels(Menu menu, bool fourPlayers)
@@ -102,6 +102,19 @@ public static class Scenes
         Hidden("Canvas/Shop");
     }
 
+    /// <summary>The main menu's buttons, the exit button and its panel (made hidden by scale).</summary>
+    static GameObject MenuButtons(string[] buttons, UnityAction[] handlers, UnityAction back, UnityAction yes, UnityAction no)
+    {
+        for (int i = 0; i < buttons.Length; i++)
+            Btn("Canvas/Menu/" + buttons[i], handlers[i]);
+        Btn("Canvas/Back", back);
+        Btn("Canvas/Exit Panel/YES", yes);
+        Btn("Canvas/Exit Panel/NO", no);
+        GameObject exitPanel = Go("Canvas/Exit Panel");
+        exitPanel.transform.localScale = Vector3.zero;
+        return exitPanel;
+    }
+
     static void SettingPanel(UnityAction music, UnityAction sound, UnityAction achievements, UnityAction leaderboard, UnityAction rules, UnityAction close)
     {
         Btn("Canvas/Setting Panel/Music", music);
@@ -134,13 +147,7 @@ public static class Scenes
 
         string[] buttons = { "Vs Computer", "Online Multiplayer", "Local Multiplayer", "Play With Friends", "Snake & Ladder", "Leaderboard", "Settings", "Shop", "Share", "Rate", "Like", "Free Coins", "No Ads" };
         UnityAction[] handlers = { menu.VS_ComputerOrMultiplayerClicked, menu.VS_ComputerOrMultiplayerClicked, menu.LocalMultiplayerClicked, menu.PlayWithFriendsClicked, menu.SnakeAndLadderClicked, menu.LeaderboardClicked, menu.SettingClicked, menu.ShowShop, menu.ShareClicked, menu.RateClicked, menu.LikeClicked, menu.FreeCoinsClicked, menu.NoAdsClicked };
-        for (int i = 0; i < buttons.Length; i++)
-            Btn("Canvas/Menu/" + buttons[i], handlers[i]);
-        Btn("Canvas/Back", menu.ExitButton);
-        Btn("Canvas/Exit Panel/YES", menu.ExitButton);
-        Btn("Canvas/Exit Panel/NO", menu.ExitButton);
-        menu.exitPanel = Go("Canvas/Exit Panel");
-        menu.exitPanel.transform.localScale = Vector3.zero;
+        menu.exitPanel = MenuButtons(buttons, handlers, menu.ExitButton, menu.ExitButton, menu.ExitButton);
 
         SettingPanel(menu.Setting_MusicClicked, menu.Setting_SoundClicked, menu.Setting_AchievementClicked, menu.Setting_LeaderboardClicked, menu.Setting_RulesClicked, menu.DismissSettingPanel);
         menu.settingPanel = Go("Canvas/Setting Panel");
@@ -164,7 +171,7 @@ public static class Scenes
         menu.vcChooseColorPanel = Go("Canvas/VC Panel/Choose Color");
         Hidden("Canvas/VC Panel");
 
-        OnlinePanels(new Menu { back = menu.VC_Back_Clicked, play = menu.OnlineMultiplayerPlayClicked, showShop = menu.ShowShop, purchase = menu.PurchaseProduct, createRoom = menu.CreatePrivateRoom, joinRoom = menu.JoinPrivateRoom, shareRoom = menu.SharePrivateRoom }, true);
+        OnlinePanels(new Menu { back = menu.VC_Back_Clicked, play = menu.OnlineMultiplayerPlayClicked, purchase = menu.PurchaseProduct, createRoom = menu.CreatePrivateRoom, joinRoom = menu.JoinPrivateRoom, shareRoom = menu.SharePrivateRoom }, true);
         menu.onlineRoomSelectPanel = Go("Canvas/Online Room Select");
         menu.online2PlayersFindingPlayer = Go("Canvas/Online 2 Players");
         menu.online4PlayersFindingPlayer = Go("Canvas/Online 4 Players");
@@ -422,17 +429,11 @@ public static class Scenes
 
         string[] buttons = { "Vs Computer", "Online Multiplayer", "Local Multiplayer", "Play With Friends", "Ludo", "Leaderboard", "Settings", "Shop", "Share", "Rate", "Like", "Free Coins", "No Ads" };
         UnityAction[] handlers = { menu.VS_ComputerOrMultiplayerClicked, menu.VS_ComputerOrMultiplayerClicked, menu.LocalMultiplayerClicked, menu.PlayWithFriendsClicked, menu.LudoClicked, menu.LeaderboardClicked, menu.SettingClicked, menu.ShowShop, menu.ShareClicked, menu.RateClicked, menu.LikeClicked, menu.FreeCoinsClicked, menu.NoAdsClicked };
-        for (int i = 0; i < buttons.Length; i++)
-            Btn("Canvas/Menu/" + buttons[i], handlers[i]);
-        Btn("Canvas/Back", menu.ExitButtonClicked);
-        Btn("Canvas/Exit Panel/YES", menu.Yes_Exit);
-        Btn("Canvas/Exit Panel/NO", menu.No_Exit);
-        menu.exitPanel = Go("Canvas/Exit Panel");
-        menu.exitPanel.transform.localScale = Vector3.zero;
+        menu.exitPanel = MenuButtons(buttons, handlers, menu.ExitButtonClicked, menu.Yes_Exit, menu.No_Exit);
         SettingPanel(menu.Setting_MusicClicked, menu.Setting_SoundClicked, menu.Setting_AchievementClicked, menu.Setting_LeaderboardClicked, menu.Setting_RulesClicked, menu.DismissSettingPanel);
         menu.settingPanel = Go("Canvas/Setting Panel");
 
-        OnlinePanels(new Menu { back = menu.VC_Back_Clicked, play = menu.OnlineMultiplayerPlayClicked, showShop = menu.ShowShop, purchase = menu.PurchaseProduct, createRoom = menu.CreatePrivateRoom, joinRoom = menu.JoinPrivateRoom, shareRoom = menu.SharePrivateRoom }, false);
+        OnlinePanels(new Menu { back = menu.VC_Back_Clicked, play = menu.OnlineMultiplayerPlayClicked, purchase = menu.PurchaseProduct, createRoom = menu.CreatePrivateRoom, joinRoom = menu.JoinPrivateRoom, shareRoom = menu.SharePrivateRoom }, false);
         menu.onlineRoomSelectPanel = Go("Canvas/Online Room Select");
         menu.online2PlayersFindingPlayer = Go("Canvas/Online 2 Players");
         menu.playVsFriendsPanel = Go("Canvas/Create Or Join Room Panel");
