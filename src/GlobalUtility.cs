@@ -77,9 +77,12 @@ public class GlobalUtility : MonoBehaviour
         ConnectToServer();
     }
 
+    /// <summary>Closes the connection and stops further attempts to reconnect.</summary>
     void OnDestroy()
     {
-        socket.Dispose();
+        socket.Options.Reconnection = false;
+        if (socket.Connected)
+            socket.DisconnectAsync();
     }
 
     void Update()

@@ -220,4 +220,32 @@ public class OnlineMatchTests
             Assert.Equal(("Bob", 9500), (GlobalUtility.Instance.opponents[0].name, GarvovoPrefs.GetInt("TotalCoins")));
         }
     }
+
+    [Fact]
+    public void FourPlayersStartOnlyWhenAllThreeOpponentsHaveJoinedAndTakeTheirSeatColours()
+    {
+        using (GameServer server = new GameServer())
+        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
+        using (RemotePlayer cid = new RemotePlayer(server.Url, "Cid"))
+        using (RemotePlayer dan = new RemotePlayer(server.Url, "Dan"))
+        {
+            Register(server, "Ann");
+            TestGame.Click("Canvas/Menu/Online Multiplayer");
+            TestGame.Click("Canvas/VC Panel/Choose Players/4 Players");
+            TestGame.Click("Canvas/VC Panel/Play");
+            TestGame.Click("Canvas/VC Panel/Play");
+            TestGame.Click("Canvas/Online Room Select/Room 100");
+            Assert.NotNull(GameObject.Find("Canvas/Online 4 Players/P3"));
+            foreach (RemotePlayer other in new[] { bob, cid })
+                other.Emit("requestForJoinRoom", new RoomData { uID = other.Id, required_player = "4", connected_player = "1", is_open = "1", coin = "100" });
+            Host.RunSeconds(0.5f);
+            Assert.Equal("Start", Host.ActiveScene);
+            dan.Emit("requestForJoinRoom", new RoomData { uID = dan.Id, required_player = "4", connected_player = "1", is_open = "1", coin = "100" });
+            TestGame.WaitFor(() => Host.ActiveScene == "Local_Multiplayer");
+            Host.RunFrames(2);
+            LM_TurnManager turns = LM_Global.GetGameController().GetComponent<LM_TurnManager>();
+            Assert.Equal(new[] { "Blue", "Red", "Green", "Yellow" }, new[] { turns.FindColorByID(GlobalUtility.Instance.id), turns.FindColorByID(bob.Id), turns.FindColorByID(cid.Id), turns.FindColorByID(dan.Id) });
+            Assert.Equal("Canvas/Online Turn", Ludo.TurnPanel);
+        }
+    }
 }
