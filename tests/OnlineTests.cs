@@ -5,7 +5,8 @@ using Xunit;
 
 public class RoomRuleTests
 {
-    static RoomData Room(RemotePlayer p, string players, string coin)
+    /// <summary>A random-room request of that player for that player count and fee.</summary>
+    public static RoomData Room(RemotePlayer p, string players, string coin)
     {
         return new RoomData { uID = p.Id, required_player = players, connected_player = "1", is_open = "1", coin = coin };
     }
@@ -83,7 +84,7 @@ public class OnlineMatchTests
         TestGame.Click("Canvas/VC Panel/Play");
         TestGame.Click("Canvas/Online Room Select/Room 100");
         Assert.Equal((9900, "00 : 59"), (GarvovoPrefs.GetInt("TotalCoins"), TestGame.Find("Canvas/Online 2 Players/Timer/Text").GetComponent<Text>().text));
-        bob.Emit("requestForJoinRoom", new RoomData { uID = bob.Id, required_player = "2", connected_player = "1", is_open = "1", coin = "100" });
+        bob.Emit("requestForJoinRoom", RoomRuleTests.Room(bob, "2", "100"));
         string room = (string)bob.WaitFor("joinedRoom")["roomID"];
         TestGame.WaitFor(() => Host.ActiveScene == "Local_Multiplayer");
         Host.RunFrames(2);
@@ -214,8 +215,8 @@ public class OnlineMatchTests
             TestGame.Click("Canvas/Menu/Snake & Ladder");
             TestGame.Click("Canvas/Menu/Online Multiplayer");
             TestGame.Click("Canvas/Online Room Select/Room 500");
-            bob.Emit("requestForJoinRoom", new RoomData { uID = bob.Id, required_player = "2", connected_player = "1", is_open = "1", coin = "500" });
-            bob.Emit("sL_RequestForJoinRoom", new RoomData { uID = bob.Id, required_player = "2", connected_player = "1", is_open = "1", coin = "500" });
+            bob.Emit("requestForJoinRoom", RoomRuleTests.Room(bob, "2", "500"));
+            bob.Emit("sL_RequestForJoinRoom", RoomRuleTests.Room(bob, "2", "500"));
             TestGame.WaitFor(() => Host.ActiveScene == "SL_Local_Multiplayer");
             Assert.Equal(("Bob", 9500), (GlobalUtility.Instance.opponents[0].name, GarvovoPrefs.GetInt("TotalCoins")));
         }
@@ -237,10 +238,10 @@ public class OnlineMatchTests
             TestGame.Click("Canvas/Online Room Select/Room 100");
             Assert.NotNull(GameObject.Find("Canvas/Online 4 Players/P3"));
             foreach (RemotePlayer other in new[] { bob, cid })
-                other.Emit("requestForJoinRoom", new RoomData { uID = other.Id, required_player = "4", connected_player = "1", is_open = "1", coin = "100" });
+                other.Emit("requestForJoinRoom", RoomRuleTests.Room(other, "4", "100"));
             Host.RunSeconds(0.5f);
             Assert.Equal("Start", Host.ActiveScene);
-            dan.Emit("requestForJoinRoom", new RoomData { uID = dan.Id, required_player = "4", connected_player = "1", is_open = "1", coin = "100" });
+            dan.Emit("requestForJoinRoom", RoomRuleTests.Room(dan, "4", "100"));
             TestGame.WaitFor(() => Host.ActiveScene == "Local_Multiplayer");
             Host.RunFrames(2);
             LM_TurnManager turns = LM_Global.GetGameController().GetComponent<LM_TurnManager>();
