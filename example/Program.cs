@@ -101,9 +101,12 @@ public static class Program
                 return Click(rest);
             case "type":
             {
-                int split = rest.LastIndexOf(' ');
+                // The path is the longest run of words from the start that names an active object.
+                int split = rest.Length;
+                while (split > 0 && GameObject.Find(rest.Substring(0, split)) == null)
+                    split = rest.LastIndexOf(' ', split - 1);
                 string path = split < 0 ? rest : rest.Substring(0, split);
-                string text = split < 0 ? string.Empty : rest.Substring(split + 1);
+                string text = split < 0 ? string.Empty : rest.Substring(split).TrimStart(' ');
                 InputField field = Find(path).GetComponent<InputField>();
                 field.text = text;
                 field.onEndEdit.Invoke(text);

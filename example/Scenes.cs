@@ -115,7 +115,7 @@ public static class Scenes
         return exitPanel;
     }
 
-    static void SettingPanel(UnityAction music, UnityAction sound, UnityAction achievements, UnityAction leaderboard, UnityAction rules, UnityAction close)
+    static void SettingPanel(UnityAction music, UnityAction sound, UnityAction achievements, UnityAction leaderboard, UnityAction rules, UnityAction close, UnityAction like, UnityAction moreGames, UnityAction privacy, UnityAction email)
     {
         Btn("Canvas/Setting Panel/Music", music);
         Btn("Canvas/Setting Panel/Sound", sound);
@@ -123,6 +123,10 @@ public static class Scenes
         Btn("Canvas/Setting Panel/Leaderboard", leaderboard);
         Btn("Canvas/Setting Panel/Rules", rules);
         Btn("Canvas/Setting Panel/Close", close);
+        Btn("Canvas/Setting Panel/Like", like);
+        Btn("Canvas/Setting Panel/More Games", moreGames);
+        Btn("Canvas/Setting Panel/Privacy", privacy);
+        Btn("Canvas/Setting Panel/Email", email);
         Hidden("Canvas/Setting Panel");
     }
 
@@ -149,7 +153,7 @@ public static class Scenes
         UnityAction[] handlers = { menu.VS_ComputerOrMultiplayerClicked, menu.VS_ComputerOrMultiplayerClicked, menu.LocalMultiplayerClicked, menu.PlayWithFriendsClicked, menu.SnakeAndLadderClicked, menu.LeaderboardClicked, menu.SettingClicked, menu.ShowShop, menu.ShareClicked, menu.RateClicked, menu.LikeClicked, menu.FreeCoinsClicked, menu.NoAdsClicked };
         menu.exitPanel = MenuButtons(buttons, handlers, menu.ExitButton, menu.ExitButton, menu.ExitButton);
 
-        SettingPanel(menu.Setting_MusicClicked, menu.Setting_SoundClicked, menu.Setting_AchievementClicked, menu.Setting_LeaderboardClicked, menu.Setting_RulesClicked, menu.DismissSettingPanel);
+        SettingPanel(menu.Setting_MusicClicked, menu.Setting_SoundClicked, menu.Setting_AchievementClicked, menu.Setting_LeaderboardClicked, menu.Setting_RulesClicked, menu.DismissSettingPanel, menu.Setting_LikeClicked, menu.Setting_MoreGameClicked, menu.Setting_PrivacyClicked, menu.Setting_EmailClicked);
         menu.settingPanel = Go("Canvas/Setting Panel");
         Txt("Canvas/Rules/Text", "Roll a six to leave the yard. Land on an opponent to send it home.");
         Btn("Canvas/Rules/Back", menu.VC_Back_Clicked);
@@ -430,7 +434,7 @@ public static class Scenes
         string[] buttons = { "Vs Computer", "Online Multiplayer", "Local Multiplayer", "Play With Friends", "Ludo", "Leaderboard", "Settings", "Shop", "Share", "Rate", "Like", "Free Coins", "No Ads" };
         UnityAction[] handlers = { menu.VS_ComputerOrMultiplayerClicked, menu.VS_ComputerOrMultiplayerClicked, menu.LocalMultiplayerClicked, menu.PlayWithFriendsClicked, menu.LudoClicked, menu.LeaderboardClicked, menu.SettingClicked, menu.ShowShop, menu.ShareClicked, menu.RateClicked, menu.LikeClicked, menu.FreeCoinsClicked, menu.NoAdsClicked };
         menu.exitPanel = MenuButtons(buttons, handlers, menu.ExitButtonClicked, menu.Yes_Exit, menu.No_Exit);
-        SettingPanel(menu.Setting_MusicClicked, menu.Setting_SoundClicked, menu.Setting_AchievementClicked, menu.Setting_LeaderboardClicked, menu.Setting_RulesClicked, menu.DismissSettingPanel);
+        SettingPanel(menu.Setting_MusicClicked, menu.Setting_SoundClicked, menu.Setting_AchievementClicked, menu.Setting_LeaderboardClicked, menu.Setting_RulesClicked, menu.DismissSettingPanel, menu.Setting_LikeClicked, menu.Setting_MoreGameClicked, menu.Setting_PrivacyClicked, menu.Setting_EmailClicked);
         menu.settingPanel = Go("Canvas/Setting Panel");
 
         OnlinePanels(new Menu { back = menu.VC_Back_Clicked, play = menu.OnlineMultiplayerPlayClicked, purchase = menu.PurchaseProduct, createRoom = menu.CreatePrivateRoom, joinRoom = menu.JoinPrivateRoom, shareRoom = menu.SharePrivateRoom }, false);
