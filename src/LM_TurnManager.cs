@@ -165,6 +165,7 @@ public class LM_TurnManager : MonoBehaviour
     /// </summary>
     public void NextTurn()
     {
+        SitProperOnSafePlaceTogether.canCheck = true;
         if (LM_Global.isGameOver)
             return;
         List<string> inPlay = new List<string>();
@@ -185,7 +186,6 @@ public class LM_TurnManager : MonoBehaviour
         LM_Global.isRedTurn = currentColor == "Red";
         LM_Global.isGreenTurn = currentColor == "Green";
         LM_Global.isYellowTurn = currentColor == "Yellow";
-        SitProperOnSafePlaceTogether.canCheck = true;
 
         LM_Global.StopFadingALLHome();
         LM_Global.StartFadingHome(currentColor);

@@ -32,4 +32,13 @@ public class PieceKilledPath : MonoBehaviour
             Destroy(this);
         }
     }
+
+    /// <summary>A walk cut short (another kill removes this path) still leaves the piece in its yard spot.</summary>
+    void OnDestroy()
+    {
+        if (squares.Count == 0)
+            return;
+        transform.localPosition = squares[squares.Count - 1];
+        transform.localScale = Vector3.one;
+    }
 }

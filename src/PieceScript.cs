@@ -124,17 +124,17 @@ public class PieceScript : MonoBehaviour
         if (GarvovoPrefs.GetInt("IsOnlineMultiplayer") == 1 && IsUserControlled())
             GlobalUtility.Instance.TransferPieceMoveData(userPieceID, LM_Global.currentValuesToAdd);
 
-        LM_Global.MakeAllPiecesNotMoveAble();
         foreach (GameObject other in LM_Global.allPieces)
         {
             PieceScript otherPiece = other.GetComponent<PieceScript>();
             if (otherPiece.currentColorString == currentColorString)
             {
                 other.GetComponent<Button>().interactable = false;
-                if (otherPiece != this)
+                if (otherPiece != this && otherPiece.canMove)
                     other.transform.localScale = otherPiece.originalScale;
             }
         }
+        LM_Global.MakeAllPiecesNotMoveAble();
 
         List<int> squares = SquaresOfMove();
         stepsOfThisMove = squares.Count;

@@ -62,6 +62,7 @@ public class MatchEndTests
         Ludo.Roll(1);
         Host.RunSeconds(1);
         Assert.True(LM_Global.isGameOver);
+        Assert.Equal(4, Enumerable.Range(1, 4).Select(n => Ludo.Piece("Blue", n).transform.localPosition.x).Distinct().Count());
         Assert.Equal("Player 2", TestGame.Find("Canvas/Game Complete/Winner 2/Name").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal("Green Piece", LM_Global.winner2Sprite.name);
 

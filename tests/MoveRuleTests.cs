@@ -66,31 +66,37 @@ public class MoveRuleTests
     public void LandingOnAnOpponentSendsItHomeExceptOnASafeSquare()
     {
         Ludo.StartLocal(2);
-        Ludo.Place("Blue", 1, 5);
-        Ludo.Place("Green", 1, 8);
-        Ludo.Place("Green", 2, 9);
-        Vector3 yard = TestGame.Find("Canvas/Board/Green Home").transform.localPosition + new Vector3(-50, -50, 0);
+        Vector3 yard1 = Ludo.Piece("Green", 1).transform.localPosition, yard2 = Ludo.Piece("Green", 2).transform.localPosition;
+        Ludo.Place("Blue", 1, 20);
+        Ludo.Place("Green", 1, 23);
+        Ludo.Place("Green", 2, 25);
+        Ludo.Place("Green", 3, 27);
         TestGame.Printed();
 
         Ludo.Roll(3);
-        Host.RunSeconds(2);
-        Assert.Equal(8, Ludo.Piece("Blue", 1).currentlyPlacedID);
-        Assert.Equal(0, Ludo.Piece("Green", 1).currentlyPlacedID);
+        TestGame.WaitFor(() => Ludo.Piece("Green", 1).currentlyPlacedID == 0);
         Assert.Equal(0, Ludo.Piece("Green", 1).totalMoved);
-        Assert.Equal(yard, Ludo.Piece("Green", 1).transform.localPosition);
         Assert.Contains("Sound: go back to home after killed", TestGame.Printed());
         Assert.Equal("Blue", Ludo.Turn);
 
-        Ludo.Roll(1);
+        // The second kill comes while the first piece still runs home; both end in their yard spots.
+        Ludo.Roll(2);
+        Host.RunSeconds(3);
+        Assert.Equal((25, 0), (Ludo.Piece("Blue", 1).currentlyPlacedID, Ludo.Piece("Green", 2).currentlyPlacedID));
+        Assert.Equal((yard1, Vector3.one), (Ludo.Piece("Green", 1).transform.localPosition, Ludo.Piece("Green", 1).transform.localScale));
+        Assert.Equal(yard2, Ludo.Piece("Green", 2).transform.localPosition);
+
+        TestGame.Printed();
+        Ludo.Roll(2);
         Host.RunSeconds(1);
-        Assert.Equal(9, Ludo.Piece("Blue", 1).currentlyPlacedID);
-        Assert.Equal(9, Ludo.Piece("Green", 2).currentlyPlacedID);
+        Assert.Equal(27, Ludo.Piece("Blue", 1).currentlyPlacedID);
+        Assert.Equal(27, Ludo.Piece("Green", 3).currentlyPlacedID);
         Assert.Contains("Sound: landed on safe place", TestGame.Printed());
         Assert.Equal("Green", Ludo.Turn);
 
         // Two pieces on one square sit side by side, smaller.
-        Vector3 first = Ludo.Piece("Blue", 1).transform.localPosition, second = Ludo.Piece("Green", 2).transform.localPosition;
+        Vector3 first = Ludo.Piece("Blue", 1).transform.localPosition, second = Ludo.Piece("Green", 3).transform.localPosition;
         Assert.NotEqual(first.x, second.x);
-        Assert.Equal(0.6f, Ludo.Piece("Green", 2).transform.localScale.x, 3);
+        Assert.Equal(0.6f, Ludo.Piece("Green", 3).transform.localScale.x, 3);
     }
 }
