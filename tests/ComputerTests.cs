@@ -9,6 +9,7 @@ public class ComputerGameTests
     {
         TestGame.Fresh();
         TestGame.ToStartMenu();
+        UnityEngine.Random.InitState(2);    // with these rolls the user wins
         TestGame.Click("Canvas/Menu/Vs Computer");
         TestGame.Click("Canvas/VC Panel/Play");
         TestGame.Click("Canvas/VC Panel/Choose Color/Green");
@@ -19,22 +20,12 @@ public class ComputerGameTests
         Ludo.PlayAgainstComputerToTheEnd("Green");
 
         Assert.True(LM_Global.isGameOver);
-        Assert.Equal(4, System.Math.Max(LM_Global.totalGreenInEnd, LM_Global.totalBlueInEnd));
+        Assert.Equal((4, "You", "Computer Blue"), (LM_Global.totalGreenInEnd, LM_Global.winner1Name, LM_Global.winner2Name));
+        Assert.Equal((1, 1), (GarvovoPrefs.GetInt("LudoVSComputer"), GarvovoPrefs.GetInt("LudoConsecutiveWinsComputer")));
         string printed = TestGame.Printed();
         Assert.Contains("rule", printed);
-        if (LM_Global.winner1Name == "You")
-        {
-            Assert.Equal("Computer Blue", LM_Global.winner2Name);
-            Assert.Equal(1, GarvovoPrefs.GetInt("LudoVSComputer"));
-            Assert.Contains("Game services: score 1 to ludo_vs_computer", printed);
-            Assert.Contains("Game services: achievement achievement_1st_win_with_computer 100%", printed);
-        }
-        else
-        {
-            Assert.Equal(("Computer Blue", "You"), (LM_Global.winner1Name, LM_Global.winner2Name));
-            Assert.Equal(0, GarvovoPrefs.GetInt("LudoVSComputer"));
-            Assert.Equal(0, GarvovoPrefs.GetInt("LudoConsecutiveWinsComputer", -1));
-        }
+        Assert.Contains("Game services: score 1 to ludo_vs_computer", printed);
+        Assert.Contains("Game services: achievement achievement_1st_win_with_computer 100%", printed);
     }
 
     [Fact]
@@ -46,7 +37,8 @@ public class ComputerGameTests
         Assert.Equal(4, LM_Global.totalWinners);
         string[] names = { LM_Global.winner1Name, LM_Global.winner2Name, LM_Global.winner3Name, LM_Global.winner4Name };
         Assert.Equal(new[] { "Computer Blue", "Computer Green", "Computer Yellow", "You" }, names.OrderBy(n => n));
-        Assert.Equal(names[0] == "You" ? 1 : 0, GarvovoPrefs.GetInt("LudoVSComputer"));
+        Assert.Equal("Computer Green", names[0]);
+        Assert.Equal((0, 0), (GarvovoPrefs.GetInt("LudoVSComputer"), GarvovoPrefs.GetInt("LudoConsecutiveWinsComputer", -1)));
     }
 }
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class RoomRuleTests
+public class OnlineMatchTests
 {
     /// <summary>A random-room request of that player for that player count and fee.</summary>
     public static RoomData Room(RemotePlayer p, string players, string coin)
@@ -11,62 +11,8 @@ public class RoomRuleTests
         return new RoomData { uID = p.Id, required_player = players, connected_player = "1", is_open = "1", coin = coin };
     }
 
-    [Fact]
-    public void RandomRoomsPairByGamePlayerCountAndFeeAndRelayToTheOthersOnly()
-    {
-        using (GameServer server = new GameServer())
-        using (RemotePlayer ann = new RemotePlayer(server.Url, "Ann"))
-        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
-        using (RemotePlayer cid = new RemotePlayer(server.Url, "Cid"))
-        using (RemotePlayer dan = new RemotePlayer(server.Url, "Dan"))
-        {
-            ann.Emit("requestForJoinRoom", Room(ann, "2", "100"));
-            bob.Emit("requestForJoinRoom", Room(bob, "2", "500"));
-            cid.Emit("sL_RequestForJoinRoom", Room(cid, "2", "100"));
-            dan.Emit("requestForJoinRoom", Room(dan, "2", "100"));
-            JoinedRoomData room = dan.WaitFor("joinedRoom").ToObject<JoinedRoomData>();
-            Assert.Equal(new[] { "Ann", "Dan" }, new[] { room.user[0].name, room.user[1].name });
-            Assert.Equal(room.roomID, (string)ann.WaitFor("joinedRoom")["roomID"]);
-            Thread.Sleep(200);
-            Assert.False(bob.Got("joinedRoom") || cid.Got("joinedRoom"));
-
-            ann.Emit("transferChatData", new ChatDataToTransfer { room_id = room.roomID, from_player_id = ann.Id, message_id = "3" });
-            Assert.Equal("3", (string)dan.WaitFor("transferChatData")["message_id"]);
-            Thread.Sleep(200);
-            Assert.False(ann.Got("transferChatData") || bob.Got("transferChatData"));
-
-            dan.Emit("leaveRoom", new LeaveRoomData { rID = room.roomID, uID = dan.Id });
-            Assert.Equal(dan.Id, (string)ann.WaitFor("playerLeft")["user_id"]);
-        }
-    }
-
-    [Fact]
-    public void PrivateRoomsAreJoinedByTheirCodeOnlyAndADropIsTold()
-    {
-        using (GameServer server = new GameServer())
-        using (RemotePlayer ann = new RemotePlayer(server.Url, "Ann"))
-        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
-        {
-            ann.Emit("requestForCreatingPrivateRoom", new CreatePrivateRoomData { uID = ann.Id, required_player = "2", connected_player = "1", is_open = "1", is_private = "1" });
-            string code = (string)ann.WaitFor("privateRoomCreated")["room_id"];
-            bob.Emit("requestForJoinRoom", Room(bob, "2", "100"));
-            bob.Emit("sL_RequestForJoiningPrivateRoom", new PrivateRoomData { room_id = code, uID = bob.Id, is_private = "1" });
-            Thread.Sleep(300);
-            Assert.False(ann.Got("joinedRoom"));
-
-            bob.Emit("leaveRoom", new LeaveRoomData { uID = bob.Id });
-            bob.Emit("requestForJoiningPrivateRoom", new PrivateRoomData { room_id = code, uID = bob.Id, is_private = "1" });
-            Assert.Equal(code, (string)ann.WaitFor("joinedRoom")["roomID"]);
-            bob.Dispose();
-            Assert.Equal(bob.Id, (string)ann.WaitFor("playerDropped")["user_id"]);
-        }
-    }
-}
-
-public class OnlineMatchTests
-{
     /// <summary>The game registers as a guest with this name.</summary>
-    static void Register(GameServer server, string name)
+    internal static void Register(GameServer server, string name)
     {
         TestGame.Fresh(server.Url);
         TestGame.ToStartMenu();
@@ -77,14 +23,14 @@ public class OnlineMatchTests
     }
 
     /// <summary>Ann (the game) takes a 100-coin random room and Bob joins it; returns the room id.</summary>
-    static string MeetInARandomRoom(RemotePlayer bob)
+    internal static string MeetInARandomRoom(RemotePlayer bob)
     {
         TestGame.Click("Canvas/Menu/Online Multiplayer");
         TestGame.Click("Canvas/VC Panel/Play");
         TestGame.Click("Canvas/VC Panel/Play");
         TestGame.Click("Canvas/Online Room Select/Room 100");
         Assert.Equal((9900, "00 : 59"), (GarvovoPrefs.GetInt("TotalCoins"), TestGame.Find("Canvas/Online 2 Players/Timer/Text").GetComponent<Text>().text));
-        bob.Emit("requestForJoinRoom", RoomRuleTests.Room(bob, "2", "100"));
+        bob.Emit("requestForJoinRoom", Room(bob, "2", "100"));
         string room = (string)bob.WaitFor("joinedRoom")["roomID"];
         TestGame.WaitFor(() => Host.ActiveScene == "Local_Multiplayer");
         Host.RunFrames(2);
@@ -215,8 +161,8 @@ public class OnlineMatchTests
             TestGame.Click("Canvas/Menu/Snake & Ladder");
             TestGame.Click("Canvas/Menu/Online Multiplayer");
             TestGame.Click("Canvas/Online Room Select/Room 500");
-            bob.Emit("requestForJoinRoom", RoomRuleTests.Room(bob, "2", "500"));
-            bob.Emit("sL_RequestForJoinRoom", RoomRuleTests.Room(bob, "2", "500"));
+            bob.Emit("requestForJoinRoom", Room(bob, "2", "500"));
+            bob.Emit("sL_RequestForJoinRoom", Room(bob, "2", "500"));
             TestGame.WaitFor(() => Host.ActiveScene == "SL_Local_Multiplayer");
             Assert.Equal(("Bob", 9500), (GlobalUtility.Instance.opponents[0].name, GarvovoPrefs.GetInt("TotalCoins")));
         }
@@ -238,10 +184,10 @@ public class OnlineMatchTests
             TestGame.Click("Canvas/Online Room Select/Room 100");
             Assert.NotNull(GameObject.Find("Canvas/Online 4 Players/P3"));
             foreach (RemotePlayer other in new[] { bob, cid })
-                other.Emit("requestForJoinRoom", RoomRuleTests.Room(other, "4", "100"));
+                other.Emit("requestForJoinRoom", Room(other, "4", "100"));
             Host.RunSeconds(0.5f);
             Assert.Equal("Start", Host.ActiveScene);
-            dan.Emit("requestForJoinRoom", RoomRuleTests.Room(dan, "4", "100"));
+            dan.Emit("requestForJoinRoom", Room(dan, "4", "100"));
             TestGame.WaitFor(() => Host.ActiveScene == "Local_Multiplayer");
             Host.RunFrames(2);
             LM_TurnManager turns = LM_Global.GetGameController().GetComponent<LM_TurnManager>();

@@ -63,19 +63,20 @@ public class ServerTests
     [Fact]
     public void LosingTheServerInAMatchPutsTheGameOnHoldAndTheBannerCountsDown()
     {
-        GameServer server = new GameServer();
-        TestGame.Fresh(server.Url);
-        TestGame.ToStartMenu();
-        GlobalUtility.Instance.RequestForJoinRoom(2, 100);
-        Ludo.StartComputerScene(2, "Blue");
-        Assert.Equal(Vector3.zero, TestGame.Find("Canvas/Connection Lost").transform.localScale);
+        using (GameServer server = new GameServer())
+        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
+        {
+            OnlineMatchTests.Register(server, "Ann");
+            OnlineMatchTests.MeetInARandomRoom(bob);
+            Assert.Equal(Vector3.zero, TestGame.Find("Canvas/Connection Lost").transform.localScale);
 
-        server.Dispose();
-        TestGame.WaitFor(() => GlobalUtility.Instance.gameOnHold);
-        Host.RunSeconds(2.1f);
-        Assert.Equal(Vector3.one, TestGame.Find("Canvas/Connection Lost").transform.localScale);
-        Assert.StartsWith("Connection Lost please wait. Reconnecting", TestGame.Find("Canvas/Connection Lost/Text").GetComponent<Text>().text);
-        Assert.InRange(GlobalUtility.Instance.holdTime, 26, 28);
-        Assert.False(GlobalUtility.isInternet);
+            server.Dispose();
+            TestGame.WaitFor(() => GlobalUtility.Instance.gameOnHold);
+            Host.RunSeconds(2.1f);
+            Assert.Equal(Vector3.one, TestGame.Find("Canvas/Connection Lost").transform.localScale);
+            Assert.StartsWith("Connection Lost please wait. Reconnecting", TestGame.Find("Canvas/Connection Lost/Text").GetComponent<Text>().text);
+            Assert.InRange(GlobalUtility.Instance.holdTime, 26, 28);
+            Assert.False(GlobalUtility.isInternet);
+        }
     }
 }
