@@ -1,9 +1,11 @@
+using System.IO;
 using UnityEngine;
 using Facebook.Unity;
 
 /// <summary>
 /// Facebook login and logout. A login stores the prefs that StartMainCamera reads at start
-/// (IsLoggedIn, LoggedInWithFB, GuestFBID, GuestName) and shows the logged-in menu.
+/// (IsLoggedIn, LoggedInWithFB, GuestFBID, GuestName), keeps the user's picture as dp.jpg, registers
+/// the user with the server when there is one and shows the logged-in menu.
 /// </summary>
 public class FBManager : MonoBehaviour
 {
@@ -24,13 +26,21 @@ public class FBManager : MonoBehaviour
             GlobalUtility.Instance.fbid = user.id;
             GlobalUtility.Instance.name = user.name;
 
+            // The user's picture is kept where StartMainCamera.UpdateDP reads it.
+            if (user.picture != null)
+                File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "dp.jpg"), user.picture);
+
             StartMainCamera menu = Menu();
             if (menu != null)
             {
                 menu.loginPanel.SetActive(false);
                 menu.UpdateDP();
-                menu.UserRegistrationCompleted();
             }
+            // With the server, its answer stores the id and completes the registration.
+            if (GlobalUtility.isConnectedToAmazonServers)
+                GlobalUtility.Instance.RegisterStoredUser();
+            else if (menu != null)
+                menu.UserRegistrationCompleted();
         });
     }
 

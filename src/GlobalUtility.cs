@@ -141,9 +141,28 @@ public class GlobalUtility : MonoBehaviour
         isInternet = true;
         isConnectedToAmazonServers = true;
         Debug.Log("Connected to the game server.");
-        // A returning user tells the server who this socket belongs to.
-        if (GarvovoPrefs.GetInt("IsLoggedIn", 0) == 1)
-            Emit("connectSocketWithUser", new MySocket { user_id = GarvovoPrefs.GetString("GuestID", "1") });
+        // A returning user tells the server who this socket belongs to; one that has no id yet
+        // (it logged in offline) registers first.
+        if (GarvovoPrefs.GetInt("IsLoggedIn", 0) != 1)
+            return;
+        string storedID = GarvovoPrefs.GetString("GuestID");
+        if (storedID != null)
+            Emit("connectSocketWithUser", new MySocket { user_id = storedID });
+        else
+            RegisterStoredUser();
+    }
+
+    /// <summary>
+    /// Sends the stored profile as ContinueProfileClicked does; a Facebook user sends its Facebook
+    /// id and the "facebook_dp" picture, and is no guest.
+    /// </summary>
+    public void RegisterStoredUser()
+    {
+        bool withFacebook = GarvovoPrefs.GetInt("LoggedInWithFB") == 1;
+        name = GarvovoPrefs.GetString("GuestName", "Guest");
+        email = GarvovoPrefs.GetString("GuestEmail", "guestuser@email.com");
+        countryFlagID = GarvovoPrefs.GetInt("GuestCountry", 202);
+        UpdateUser(withFacebook ? "facebook_dp" : GarvovoPrefs.GetString("GuestDP", "1"), GarvovoPrefs.GetString("GuestFBID", totalNumberOfGuestsOnServer), GarvovoPrefs.GetInt("TotalCoins", 10000), withFacebook ? 0 : 1);
     }
 
     void ConnectionLost()

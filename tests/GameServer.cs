@@ -13,7 +13,7 @@ public sealed class GameServer : IDisposable
     readonly StringBuilder output = new StringBuilder();
     public readonly int Port;
 
-    public GameServer(string version = "1.0")
+    public GameServer(string version = "1.0", string blockedUsers = "")
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -31,6 +31,7 @@ public sealed class GameServer : IDisposable
         };
         start.Environment["GAME_SERVER_PORT"] = Port.ToString();
         start.Environment["SERVER_VERSION"] = version;
+        start.Environment["BLOCKED_USERS"] = blockedUsers;
         node = Process.Start(start);
         node.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
         node.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };

@@ -25,7 +25,14 @@ public class MenuTests
         Assert.Contains("Alert: No Internet.!", TestGame.Printed());
         Assert.Null(GameObject.Find("Canvas/Profile Panel"));
 
-        TestGame.Restart();
+        // Coming online, it registers as a new user rather than taking Bob's record.
+        using (GameServer server = new GameServer())
+        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
+        {
+            TestGame.Restart(server.Url);
+            TestGame.WaitFor(() => GarvovoPrefs.GetString("GuestID") == "2");
+            Assert.Contains("user 2 registered as Alice", server.Output);
+        }
         Assert.Null(GameObject.Find("Canvas/Login Panel"));
         Assert.Equal("Alice", TextAt("Canvas/Top Panel/Name"));
         Assert.Equal("flag 6", SpriteAt("Canvas/Top Panel/Name/Flag"));
@@ -33,37 +40,49 @@ public class MenuTests
     }
 
     [Fact]
-    public void FacebookLoginStoresTheUserAndLogoutClearsIt()
+    public void FacebookLoginRegistersTheUserWithItsPictureAndLogoutClearsIt()
     {
-        TestGame.Fresh();
-        Environment.SetEnvironmentVariable("FB_USER_NAME", null);
-        TestGame.ToStartMenu();
-        TestGame.Click("Canvas/Login Panel/Facebook");
-        Assert.NotNull(GameObject.Find("Canvas/Login Panel"));
-        Assert.Equal(0, GarvovoPrefs.GetInt("IsLoggedIn"));
-
-        Environment.SetEnvironmentVariable("FB_USER_NAME", "Fay");
-        Environment.SetEnvironmentVariable("FB_USER_ID", "42");
-        try
+        using (GameServer server = new GameServer())
+        using (RemotePlayer bob = new RemotePlayer(server.Url, "Bob"))
         {
-            TestGame.Click("Canvas/Login Panel/Facebook");
-            Assert.Null(GameObject.Find("Canvas/Login Panel"));
-            Assert.Equal("Fay", TextAt("Canvas/Top Panel/Name"));
-            Assert.Equal((1, "42"), (GarvovoPrefs.GetInt("LoggedInWithFB"), GarvovoPrefs.GetString("GuestFBID")));
-
-            TestGame.Restart();
-            Assert.True(GlobalUtility.isLoggedInToFacebook);
-            Assert.Equal("Fay", TextAt("Canvas/Top Panel/Name"));
-            TestGame.Click("Canvas/Top Panel/DP");
-            TestGame.Click("Canvas/Profile Panel/Logout");
-            Assert.NotNull(GameObject.Find("Canvas/Login Panel"));
-            Assert.Equal((0, 0), (GarvovoPrefs.GetInt("IsLoggedIn"), GarvovoPrefs.GetInt("LoggedInWithFB")));
-            Assert.False(GlobalUtility.isLoggedInToFacebook);
-        }
-        finally
-        {
+            TestGame.Fresh(server.Url);
             Environment.SetEnvironmentVariable("FB_USER_NAME", null);
-            Environment.SetEnvironmentVariable("FB_USER_ID", null);
+            TestGame.ToStartMenu();
+            TestGame.Click("Canvas/Login Panel/Facebook");
+            Assert.NotNull(GameObject.Find("Canvas/Login Panel"));
+            Assert.Equal(0, GarvovoPrefs.GetInt("IsLoggedIn"));
+
+            string picture = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllBytes(picture, new byte[] { 1 });
+            Environment.SetEnvironmentVariable("FB_USER_NAME", "Fay");
+            Environment.SetEnvironmentVariable("FB_USER_ID", "42");
+            Environment.SetEnvironmentVariable("FB_USER_PICTURE", picture);
+            try
+            {
+                TestGame.Click("Canvas/Login Panel/Facebook");
+                TestGame.WaitFor(() => GarvovoPrefs.GetString("GuestID") == "2");
+                Assert.Null(GameObject.Find("Canvas/Login Panel"));
+                Assert.Equal(("Fay", "loaded image"), (TextAt("Canvas/Top Panel/Name"), SpriteAt("Canvas/Top Panel/DP")));
+                Assert.Equal((1, "42"), (GarvovoPrefs.GetInt("LoggedInWithFB"), GarvovoPrefs.GetString("GuestFBID")));
+                Assert.Contains("user 2 registered as Fay", server.Output);
+
+                // The login at start sends the profile again, for the same user.
+                TestGame.Restart(server.Url);
+                TestGame.WaitFor(() => server.Output.Split("user 2 registered as Fay").Length == 3);
+                Assert.True(GlobalUtility.isLoggedInToFacebook);
+                Assert.Equal(("Fay", "2"), (TextAt("Canvas/Top Panel/Name"), GlobalUtility.Instance.id));
+                TestGame.Click("Canvas/Top Panel/DP");
+                TestGame.Click("Canvas/Profile Panel/Logout");
+                Assert.NotNull(GameObject.Find("Canvas/Login Panel"));
+                Assert.Equal((0, 0), (GarvovoPrefs.GetInt("IsLoggedIn"), GarvovoPrefs.GetInt("LoggedInWithFB")));
+                Assert.False(GlobalUtility.isLoggedInToFacebook);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("FB_USER_NAME", null);
+                Environment.SetEnvironmentVariable("FB_USER_ID", null);
+                Environment.SetEnvironmentVariable("FB_USER_PICTURE", null);
+            }
         }
     }
 

@@ -20,6 +20,7 @@ public class ServerTests
             TestGame.WaitFor(() => GameObject.Find("Canvas/Profile Panel") == null);
             Assert.Equal(("1", 1), (GarvovoPrefs.GetString("GuestID"), GarvovoPrefs.GetInt("IsLoggedIn")));
             Assert.Contains("user 1 registered as Zoe", server.Output);
+            Assert.DoesNotContain("BLOCKED", TestGame.Printed());
 
             TestGame.Restart(server.Url);
             Assert.Null(GameObject.Find("Canvas/Login Panel"));
@@ -49,15 +50,17 @@ public class ServerTests
     }
 
     [Fact]
-    public void ABlockedUserGetsTheBlockedAlertAndTheGameQuits()
+    public void AUserTheServerListsAsBlockedGetsTheBlockedAlertAndTheGameQuits()
     {
-        TestGame.Fresh();
-        GarvovoPrefs.SetInt("IsLoggedIn", 1);
-        GarvovoPrefs.SetInt("IsBlocked", 1);
-        TestGame.ToStartMenu();
-        Host.Frame();
-        Assert.Contains("Alert: BLOCKED..!", TestGame.Printed());
-        Assert.True(Host.QuitRequested);
+        using (GameServer server = new GameServer(blockedUsers: "1"))
+        {
+            TestGame.Fresh(server.Url);
+            TestGame.ToStartMenu();
+            TestGame.Click("Canvas/Login Panel/Guest");
+            TestGame.Click("Canvas/Profile Panel/Continue");
+            TestGame.WaitFor(() => Host.QuitRequested);
+            Assert.Contains("Alert: BLOCKED..!", TestGame.Printed());
+        }
     }
 
     [Fact]

@@ -1,6 +1,8 @@
 // Plain stand-in for the Facebook SDK: no sign-in service is here. The login answers with the
-// user named by the settings FB_USER_NAME and FB_USER_ID, and fails when they are not set.
+// user named by the settings FB_USER_NAME and FB_USER_ID, and fails when they are not set. The
+// user's picture is the image file named by FB_USER_PICTURE; without it the user has none.
 using System;
+using System.IO;
 
 namespace Facebook.Unity
 {
@@ -8,6 +10,8 @@ namespace Facebook.Unity
     {
         public string id;
         public string name;
+        /// <summary>The picture's image file, or null when the user has none.</summary>
+        public byte[] picture;
     }
 
     public static class FB
@@ -26,7 +30,8 @@ namespace Facebook.Unity
             }
             IsLoggedIn = true;
             Console.WriteLine("Facebook: logged in as " + name);
-            onResult(new FacebookUser { id = id, name = name }, null);
+            string picture = Environment.GetEnvironmentVariable("FB_USER_PICTURE");
+            onResult(new FacebookUser { id = id, name = name, picture = string.IsNullOrEmpty(picture) ? null : File.ReadAllBytes(picture) }, null);
         }
 
         public static void LogOut()

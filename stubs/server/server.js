@@ -1,13 +1,15 @@
 // Stand-in for the game's server (the real one is not here): a plain socket.io relay kept in
 // memory. It hands out user ids and the guest count, pairs players into rooms by player count
 // and entry fee (Ludo and Snake & Ladder apart), makes private rooms by code, and relays turns,
-// moves and chat to the others in a room. Settings: GAME_SERVER_PORT (3000) and SERVER_VERSION
-// (1.0). It listens on the loopback address only.
+// moves and chat to the others in a room. Settings: GAME_SERVER_PORT (3000), SERVER_VERSION
+// (1.0) and BLOCKED_USERS (comma-separated user ids answered as blocked). It listens on the
+// loopback address only.
 const http = require('http');
 const { Server } = require('socket.io');
 
 const port = Number(process.env.GAME_SERVER_PORT || 3000);
 const version = process.env.SERVER_VERSION || '1.0';
+const blocked = (process.env.BLOCKED_USERS || '').split(',').map((id) => id.trim());
 const users = new Map();
 const rooms = new Map();
 let nextUserId = 1;
@@ -73,7 +75,7 @@ io.on('connection', (socket) => {
     const known = socket.data.userId && users.get(String(socket.data.userId));
     const user = known || { id: String(nextUserId++) };
     Object.assign(user, { name: d.name, email: d.email, country: d.country, image: d.image, fbid: d.fbid, coin: d.coin, is_quest: d.is_quest });
-    user.is_blocked = d.is_blocked === '1' ? '1' : '0';
+    user.is_blocked = blocked.includes(user.id) ? '1' : '0';
     users.set(user.id, user);
     socket.data.userId = user.id;
     console.log(`user ${user.id} registered as ${user.name}`);
