@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
@@ -67,6 +68,7 @@ public class GlobalUtility : MonoBehaviour
 
     SocketIO socket;
     readonly ConcurrentQueue<Action> mainThreadQueue = new ConcurrentQueue<Action>();
+    readonly Queue<string> relayedTurns = new Queue<string>(), relayedMoves = new Queue<string>();
 
     void Awake()
     {
@@ -90,6 +92,17 @@ public class GlobalUtility : MonoBehaviour
         Action action;
         while (mainThreadQueue.TryDequeue(out action))
             action();
+        // Relayed turns and moves are handed on in order, each once Dice has read the one before.
+        if (!isComputerTurnDataReceived && relayedTurns.Count > 0)
+        {
+            computerTurnData = relayedTurns.Dequeue();
+            isComputerTurnDataReceived = true;
+        }
+        if (!isComputerPieceDataReceived && relayedMoves.Count > 0)
+        {
+            computerPieceMoveData = relayedMoves.Dequeue();
+            isComputerPieceDataReceived = true;
+        }
     }
 
     #region Connection
@@ -115,8 +128,8 @@ public class GlobalUtility : MonoBehaviour
         socket.On("userUpdated", response => OnMainThread(response, UserUpdated));
         socket.On("joinedRoom", response => OnMainThread(response, JoinedRoom));
         socket.On("privateRoomCreated", response => OnMainThread(response, PrivateRoomCreated));
-        socket.On("transferCurrentTurnData", response => OnMainThread(response, data => { computerTurnData = data.ToString(); isComputerTurnDataReceived = true; }));
-        socket.On("transferPieceMoveData", response => OnMainThread(response, data => { computerPieceMoveData = data.ToString(); isComputerPieceDataReceived = true; }));
+        socket.On("transferCurrentTurnData", response => OnMainThread(response, data => relayedTurns.Enqueue(data.ToString())));
+        socket.On("transferPieceMoveData", response => OnMainThread(response, data => relayedMoves.Enqueue(data.ToString())));
         socket.On("transferChatData", response => OnMainThread(response, ChatReceived));
         socket.On("playerDropped", response => OnMainThread(response, data => PutGameOnHold()));
         socket.On("playerLeft", response => OnMainThread(response, PlayerLeft));
@@ -326,6 +339,9 @@ public class GlobalUtility : MonoBehaviour
             string[] seatColors = room.user.Length == 2 ? new[] { "Blue", "Green" } : new[] { "Blue", "Red", "Green", "Yellow" };
             GarvovoPrefs.SetString("UserControlled", seatColors[Array.FindIndex(room.user, u => u.user_id == id)]);
             GarvovoPrefs.SetString("LM_TwoPlayers_ColorSet", "Blue-Green");
+            // A room joined by its code sets the player count, whatever the joiner had picked.
+            menu.vsComputerPlayers = room.user.Length;
+            GarvovoPrefs.SetInt("NumberOfLocalPlayers", room.user.Length);
         }
         int opponentNumber = 0;
         foreach (JoinedRoomUser user in room.user)

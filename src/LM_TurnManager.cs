@@ -90,7 +90,9 @@ public class LM_TurnManager : MonoBehaviour
         {
             Dice dice = DiceOf(color);
             dice.gameObject.SetActive(playing.Contains(color));
-            if (isOnlineMultiplayer && serverIDs.ContainsKey(color))
+            // The user's own dice takes no id: NextTurn makes it clickable once a turn, and Dice
+            // would otherwise unlock it again after every roll.
+            if (isOnlineMultiplayer && serverIDs.ContainsKey(color) && color != userColor)
                 dice.userIdIfPlayingOnline = serverIDs[color];
         }
 

@@ -206,6 +206,22 @@ int timeRemaining = 60 ;
             InvokeRepeating("ReduceTime",0f,1f);
         }
     }
+    /// <summary>
+    /// Called each second by InvokeRepeating and cancelled by name in VC_Back_Clicked. It counts
+    /// the Timer label down, and at zero goes back as the Back button does.
+    /// </summary>
+    void ReduceTime()
+    {
+        if(timeRemaining >= 1)
+        {
+            timeRemaining--;
+            timerGo.transform.GetChild(0).gameObject.GetComponent<Text>().text = "00 : " + timeRemaining;
+        }
+        else if(timeRemaining == 0)
+        {
+            VC_Back_Clicked();
+        }
+    }
     
     public void PlayWithFriendsClicked()
     {

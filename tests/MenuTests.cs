@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
@@ -52,8 +53,8 @@ public class MenuTests
             Assert.NotNull(GameObject.Find("Canvas/Login Panel"));
             Assert.Equal(0, GarvovoPrefs.GetInt("IsLoggedIn"));
 
-            string picture = System.IO.Path.GetTempFileName();
-            System.IO.File.WriteAllBytes(picture, new byte[] { 1 });
+            string picture = Path.GetTempFileName();
+            File.WriteAllBytes(picture, new byte[] { 1 });
             Environment.SetEnvironmentVariable("FB_USER_NAME", "Fay");
             Environment.SetEnvironmentVariable("FB_USER_ID", "42");
             Environment.SetEnvironmentVariable("FB_USER_PICTURE", picture);

@@ -79,7 +79,7 @@ public class MoveRuleTests
         Assert.Contains("Sound: go back to home after killed", TestGame.Printed());
         Assert.Equal("Blue", Ludo.Turn);
 
-        // The second kill comes while the first piece still runs home; both end in their yard spots.
+        // A second kill while the first killed piece still runs home.
         Ludo.Roll(2);
         Host.RunSeconds(3);
         Assert.Equal((25, 0), (Ludo.Piece("Blue", 1).currentlyPlacedID, Ludo.Piece("Green", 2).currentlyPlacedID));

@@ -53,6 +53,7 @@ public class OnlineMatchTests
 
             Ludo.Roll(6);
             JObjectAssert(bob.WaitFor("transferCurrentTurnData"), "count", "6", "player_id", GlobalUtility.Instance.id);
+            Assert.EndsWith("not interactable", TestGame.Click("Canvas/2 Player Online Turn/Blue Turn"));
             Ludo.Move("Blue", 1);
             JObjectAssert(bob.WaitFor("transferPieceMoveData"), "piece_id", "1", "count", "6");
             Ludo.Roll(2);
@@ -61,9 +62,14 @@ public class OnlineMatchTests
             Assert.Equal("Green", Ludo.Turn);
             Assert.False(TestGame.Find("Canvas/2 Player Online Turn/Green Turn").GetComponent<Button>().interactable);
 
-            bob.Emit("transferCurrentTurnData", new UserTurnData { room_id = room, player_id = bob.Id, count = "6" });
-            bob.Emit("transferPieceMoveData", new UserMovedPieceData { room_id = room, player_id = bob.Id, piece_id = "2", count = "6" });
-            TestGame.WaitFor(() => Ludo.Piece("Green", 2).currentlyPlacedID == LM_Global.greenStartingPoint);
+            // Bob's turns come in a burst.
+            foreach (string count in new[] { "6", "6", "5" })
+            {
+                bob.Emit("transferCurrentTurnData", new UserTurnData { room_id = room, player_id = bob.Id, count = count });
+                bob.Emit("transferPieceMoveData", new UserMovedPieceData { room_id = room, player_id = bob.Id, piece_id = "2", count = count });
+            }
+            TestGame.WaitFor(() => Ludo.Turn == "Blue", 20);
+            Assert.Equal(LM_Global.greenStartingPoint + 11, Ludo.Piece("Green", 2).currentlyPlacedID);
             Assert.Equal(0, Ludo.Piece("Green", 1).currentlyPlacedID);
 
             TestGame.Click("Canvas/2 Player Online Turn/Chat");
@@ -122,11 +128,14 @@ public class OnlineMatchTests
             TestGame.Click("Canvas/Create Or Join Room Panel/Join");
             TestGame.Type("Canvas/Private Room Join/Room Code", code);
             TestGame.Click("Canvas/Private Room Join/Play");
+            // The room's two players count, not the four picked here.
+            TestGame.Click("Canvas/VC Panel/Choose Players/4 Players");
             TestGame.Click("Canvas/VC Panel/Play");
             TestGame.Click("Canvas/VC Panel/Play");
             TestGame.WaitFor(() => Host.ActiveScene == "Local_Multiplayer");
             Host.RunFrames(2);
             Assert.Equal(("Green", 9900), (GarvovoPrefs.GetString("UserControlled"), GarvovoPrefs.GetInt("TotalCoins")));
+            Assert.Equal("Canvas/2 Player Online Turn", Ludo.TurnPanel);
             Assert.Equal("Blue", Ludo.Turn);
             Assert.Equal("Blue", LM_Global.GetGameController().GetComponent<LM_TurnManager>().FindColorByID(bob.Id));
         }
@@ -161,10 +170,16 @@ public class OnlineMatchTests
             TestGame.Click("Canvas/Menu/Snake & Ladder");
             TestGame.Click("Canvas/Menu/Online Multiplayer");
             TestGame.Click("Canvas/Online Room Select/Room 500");
+            // No one comes in 60 s: the wait gives up and leaves the room.
+            Host.RunSeconds(61);
+            Assert.False(GlobalUtility.Instance.isConnectedInRoom);
+
+            TestGame.Click("Canvas/Menu/Online Multiplayer");
+            TestGame.Click("Canvas/Online Room Select/Room 500");
             bob.Emit("requestForJoinRoom", Room(bob, "2", "500"));
             bob.Emit("sL_RequestForJoinRoom", Room(bob, "2", "500"));
             TestGame.WaitFor(() => Host.ActiveScene == "SL_Local_Multiplayer");
-            Assert.Equal(("Bob", 9500), (GlobalUtility.Instance.opponents[0].name, GarvovoPrefs.GetInt("TotalCoins")));
+            Assert.Equal(("Bob", 9000), (GlobalUtility.Instance.opponents[0].name, GarvovoPrefs.GetInt("TotalCoins")));
         }
     }
 

@@ -41,6 +41,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+        public static void LogException(Exception exception) { Console.WriteLine(exception); }
     }
 
     /// <summary>Kept in PlayerPrefs.json under persistentDataPath, written on every change.</summary>

@@ -107,7 +107,10 @@ namespace UnityEngine
 
         internal static void Resume(Coroutine c)
         {
-            if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy || !c.routine.MoveNext()) { coroutines.Remove(c); return; }
+            bool goesOn = false;
+            try { goesOn = !c.owner.destroyed && c.owner.gameObject.activeInHierarchy && c.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); }
+            if (!goesOn) { coroutines.Remove(c); return; }
             WaitForSeconds wait = c.routine.Current as WaitForSeconds;
             c.resumeAt = wait != null ? Time.time + wait.seconds : 0;
             c.resumeFrame = Time.frameCount + 1;

@@ -223,15 +223,20 @@ namespace UnityEngine
         {
             MethodInfo info = FindMethod(GetType(), message);
             if (info == null) return;
+            // As the engine does, an exception from a script is printed and the frame goes on.
             try { info.Invoke(this, null); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Scheduled { owner = this, method = methodName, at = Time.time + time, rate = -1 }); }
+        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1); }
 
+        /// <summary>A negative rate calls once. A method the script does not have is an error, and is not called.</summary>
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            Host.invokes.Add(new Host.Scheduled { owner = this, method = methodName, at = Time.time + time, rate = repeatRate });
+            if (FindMethod(GetType(), methodName) == null)
+                Debug.LogError("Trying to Invoke method " + GetType().Name + "." + methodName + ", which does not exist.");
+            else
+                Host.invokes.Add(new Host.Scheduled { owner = this, method = methodName, at = Time.time + time, rate = repeatRate });
         }
 
         public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(s => s.owner == (object)this && s.method == methodName); }

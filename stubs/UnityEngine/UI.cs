@@ -68,14 +68,21 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
+        public void Invoke() { foreach (UnityAction call in listeners.ToArray()) Call(() => call()); }
+
+        /// <summary>A listener's exception is printed, and the other listeners still run.</summary>
+        internal static void Call(Action call)
+        {
+            try { call(); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
     }
 
     public class UnityEvent<T>
     {
         readonly List<UnityAction<T>> listeners = new List<UnityAction<T>>();
         public void AddListener(UnityAction<T> call) { listeners.Add(call); }
-        public void Invoke(T arg) { foreach (UnityAction<T> call in listeners.ToArray()) call(arg); }
+        public void Invoke(T arg) { foreach (UnityAction<T> call in listeners.ToArray()) UnityEvent.Call(() => call(arg)); }
     }
 }
 
