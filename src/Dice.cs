@@ -189,13 +189,13 @@ public class Dice : MonoBehaviour
                         }
                     }
 
-                    // When the cheated and blocked values are equal, the block is not applied, so
-                    // the loop cannot repeat forever.
+                    // When the cheated and blocked values are equal, or the dice is controlled
+                    // locally, the block is not applied, so the loop cannot repeat forever.
                     if (GlobalUtility.Instance.blockedDiceValue != 0)
                     {
                         if (GlobalUtility.Instance.cheatedDiceValue != GlobalUtility.Instance.blockedDiceValue)
                         {
-                            if (diceValue == GlobalUtility.Instance.blockedDiceValue)
+                            if (diceValue == GlobalUtility.Instance.blockedDiceValue && !isControlledLocally)
                                 rollAgain = true;
                         }
                         else

@@ -218,7 +218,7 @@ public class GlobalUtility : MonoBehaviour
     /// Sends the profile. The last argument is the guest flag of UserData (is_quest). The server's
     /// answer stores the user id and calls StartMainCamera.UserRegistrationCompleted.
     /// </summary>
-    public void UpdateUser(string dpID, string fbid, int totalCoins, int is_blocked)
+    public void UpdateUser(string dpID, string fbid, int totalCoins, int is_quest)
     {
         Emit("updateUser", new UserData
         {
@@ -228,7 +228,7 @@ public class GlobalUtility : MonoBehaviour
             image = dpID,
             fbid = fbid,
             coin = string.Empty + totalCoins,
-            is_quest = string.Empty + is_blocked
+            is_quest = string.Empty + is_quest
         });
     }
 

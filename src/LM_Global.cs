@@ -478,6 +478,9 @@ public class LM_Global : MonoBehaviour
         List<GameObject> allPiecesSortedTemp = new List<GameObject>();
         for (int i = 0; i < ids.Count; i++)
         {
+            // Pieces with the same totalMoved were all added at the first of their equal ids.
+            if (i > 0 && ids[i] == ids[i - 1])
+                continue;
             for (int j = 0; j < allPieceTemp.Count; j++)
             {
                 // Pieces with totalMoved 0 are left out, so the list can hold fewer pieces than
@@ -497,10 +500,10 @@ public class LM_Global : MonoBehaviour
         //Finding All Calculations
         List<int> allCanBeNumbersNow = new List<int>();
 
-        // Reads indexes 0 to 3, so it needs at least four moved pieces of the current colour. An
-        // id of 0 on either piece leaves that pair's distance at 0.
+        // Reads indexes 0 to 3. A pair with a piece missing from the list, or with an id of 0 on
+        // either piece, keeps its distance at 0.
         int a = 0; //placed difference between two
-        if (allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID != 0)
+        if (allPieceTemp.Count > 1 && allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
             int nonAbs = allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID;
             nonAbs = Mathf.Abs(nonAbs);
@@ -519,7 +522,7 @@ public class LM_Global : MonoBehaviour
         }
 
         int b = 0;//placed difference
-        if (allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID != 0)
+        if (allPieceTemp.Count > 2 && allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
             int nonAbs = allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID;
             nonAbs = Mathf.Abs(nonAbs);
@@ -536,7 +539,7 @@ public class LM_Global : MonoBehaviour
         }
 
         int c = 0; //placed difference
-        if (allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID != 0)
+        if (allPieceTemp.Count > 3 && allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
             int nonAbs = allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID;
             nonAbs = Mathf.Abs(nonAbs);
@@ -553,7 +556,7 @@ public class LM_Global : MonoBehaviour
         }
 
         int d = 0;// placed difference
-        if (allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID != 0)
+        if (allPieceTemp.Count > 2 && allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
             int nonAbs = allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID;
             nonAbs = Mathf.Abs(nonAbs);
@@ -570,7 +573,7 @@ public class LM_Global : MonoBehaviour
         }
 
         int e = 0; //placed difference
-        if (allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID != 0)
+        if (allPieceTemp.Count > 3 && allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
             int nonAbs = allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID;
             nonAbs = Mathf.Abs(nonAbs);
@@ -587,7 +590,7 @@ public class LM_Global : MonoBehaviour
         }
 
         int f = 0; //placed difference
-        if (allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID != 0)
+        if (allPieceTemp.Count > 3 && allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
             int nonAbs = allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID;
             nonAbs = Mathf.Abs(nonAbs);

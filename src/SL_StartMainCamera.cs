@@ -308,9 +308,10 @@ int timeRemaining = 60 ;
             }
             case "Private Room Join":
             {
-                // The room code field must hold only digits within int range, otherwise int.Parse
-                // throws before the panel closes.
-                GlobalUtility.Instance.roomID = int.Parse(privateRoomJoinPanel.transform.Find("Room Code").gameObject.GetComponent<InputField>().text);
+                // The room code field must hold only digits within int range, otherwise the panel
+                // stays open for another code.
+                if (!int.TryParse(privateRoomJoinPanel.transform.Find("Room Code").gameObject.GetComponent<InputField>().text, out GlobalUtility.Instance.roomID))
+                    break;
                 privateRoomJoinPanel.SetActive(false);
                 // Cleared here because the joining player did not create the room; isPrivateRoom
                 // stays true only on the creator's side.

@@ -498,7 +498,7 @@ public class StartMainCamera : MonoBehaviour
             vcChoosePlayersPanel.SetActive(false);
             vcChooseColorPanel.SetActive(true);
             vcChooseColorPanel.transform.localScale = Vector3.one;
-            GUITween.ScaleFrom(vcChoosePlayersPanel, GUITween.Hash("x", 0f, "y", 0f, "z", 0f, "time", 0.5f, "easetype", GUITween.EaseType.spring, "islocal", true));
+            GUITween.ScaleFrom(vcChooseColorPanel, GUITween.Hash("x", 0f, "y", 0f, "z", 0f, "time", 0.5f, "easetype", GUITween.EaseType.spring, "islocal", true));
 
             //But set blue player's checked status.
             VC_ColorChanged(vcChooseColorPanel.transform.Find("Blue").gameObject);
@@ -754,10 +754,11 @@ public class StartMainCamera : MonoBehaviour
                 privateRoomResponsePanel.SetActive(false);
                 break;
             case "Private Room Join":
-                // The room code must be all digits. Empty or non-numeric text makes int.Parse
-                // throw before the panel closes. By this point the 100 coins were already taken
-                // when the join panel opened.
-                GlobalUtility.Instance.roomID = int.Parse(privateRoomJoinPanel.transform.Find("Room Code").gameObject.GetComponent<InputField>().text);
+                // The room code must be all digits. Empty or non-numeric text leaves the panel
+                // open for another code. By this point the 100 coins were already taken when the
+                // join panel opened.
+                if (!int.TryParse(privateRoomJoinPanel.transform.Find("Room Code").gameObject.GetComponent<InputField>().text, out GlobalUtility.Instance.roomID))
+                    break;
 
                 privateRoomJoinPanel.SetActive(false);
 

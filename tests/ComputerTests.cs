@@ -55,6 +55,7 @@ public class AIRuleTests
     [InlineData("four", 22, 48, 40, 14, 10, 4, 1)]   // enters the home column
     [InlineData("five", 31, 5, 40, 14, 10, 4, 1)]    // lands on Green's own star, 35
     [InlineData("six", 5, 31, 40, 14, 2, 2, 1)]      // flees a Blue piece behind it
+    [InlineData("nine", 35, 8, 42, 15, 32, 2, 2)]    // piece 1 on Green's star is safe from the Blue piece behind it, so rule six leaves it
     [InlineData("seven", 0, 0, 40, 14, 10, 6, 1)]    // leaves the yard on a six
     [InlineData("nine", 40, 14, 50, 24, 41, 2, 2)]   // piece 1 would stop just ahead of Blue, so piece 2 goes
     public void TheFirstRuleThatMatchesDecidesTheMove(string rule, int square1, int moved1, int square2, int moved2, int blueSquare, int roll, int expectedMover)
@@ -77,6 +78,26 @@ public class AIRuleTests
         Assert.Contains("rule " + rule + " moved it.", TestGame.Printed());
         Assert.NotEqual(before[expectedMover - 1], Ludo.Piece("Green", expectedMover).currentlyPlacedID);
         Assert.Equal(before[2 - expectedMover], Ludo.Piece("Green", 3 - expectedMover).currentlyPlacedID);
+    }
+
+    [Fact]
+    public void AFarComePieceOnTheGreenStarIsSafeForRuleOne()
+    {
+        Ludo.StartComputer(2, "Red");
+        Ludo.Roll(1);
+        Assert.Equal("Yellow", Ludo.Turn);
+        Ludo.Place("Yellow", 1, LM_Global.greenStar, 47);
+        Ludo.Place("Yellow", 2, 45, 5);
+        Ludo.Place("Red", 1, 32);
+        Ludo.Place("Yellow", 3, 76, 57);
+        Ludo.Place("Yellow", 4, 76, 57);
+        TestGame.Printed();
+
+        GlobalUtility.Instance.cheatedDiceValue = 2;
+        Host.RunSeconds(3.5f);
+
+        Assert.Contains("rule nine moved it.", TestGame.Printed());
+        Assert.Equal((35, 47), (Ludo.Piece("Yellow", 1).currentlyPlacedID, Ludo.Piece("Yellow", 2).currentlyPlacedID));
     }
 
     [Fact]

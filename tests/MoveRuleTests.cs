@@ -23,6 +23,18 @@ public class MoveRuleTests
     }
 
     [Fact]
+    public void ADiceControlledToTheBlockedValueRollsItInsteadOfRollingForever()
+    {
+        Ludo.StartLocal(2);
+        Dice dice = TestGame.Find("Canvas/Turn/Blue Turn").GetComponent<Dice>();
+        dice.isControlledLocally = true;
+        dice.controlledValue = Dice.Values.THREE;
+        GlobalUtility.Instance.blockedDiceValue = 3;
+        Assert.True(System.Threading.Tasks.Task.Run(() => Ludo.Roll()).Wait(10000));
+        Assert.Equal(3, LM_Global.currentValuesToAdd);
+    }
+
+    [Fact]
     public void MovesWrapAfterFiftyTwoAndTurnIntoTheColoursOwnColumn()
     {
         Ludo.StartLocal(4);
