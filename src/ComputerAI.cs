@@ -13,8 +13,8 @@ public class ComputerAI : MonoBehaviour
 		List<GameObject> allPieces = LM_Global.allPieces;
 
 		List<PieceScript> allPakkis = GetPakkis (allMoveablesOfCurrentColor);
-		List<PieceScript> getAblesFrom240 = new List<PieceScript> ();
-		List<PieceScript> getAblesFrom133 = new List<PieceScript> ();
+		List<PieceScript> threatenedPakkis = new List<PieceScript> ();
+		List<PieceScript> escapesFromThreat = new List<PieceScript> ();
 
 		if (allPakkis.Count > 0) {
 
@@ -38,7 +38,7 @@ public class ComputerAI : MonoBehaviour
 
 						if (calc > 0 && calc <= 6) {
 
-							getAblesFrom240.Add (moveAblePiece);
+							threatenedPakkis.Add (moveAblePiece);
 
 						}
 
@@ -51,11 +51,11 @@ public class ComputerAI : MonoBehaviour
 		}
 
 
-		if (getAblesFrom240.Count > 0) {
+		if (threatenedPakkis.Count > 0) {
 			
-			for (int b = 0; b < getAblesFrom240.Count; b++) {
+			for (int b = 0; b < threatenedPakkis.Count; b++) {
 
-				PieceScript moveAblePiece = getAblesFrom240 [b];
+				PieceScript moveAblePiece = threatenedPakkis [b];
 
 				for (int j = 0; j < allPieces.Count; j++) {
 					
@@ -77,7 +77,7 @@ public class ComputerAI : MonoBehaviour
 							
 							} else {
 							
-								getAblesFrom133.Add (moveAblePiece);
+								escapesFromThreat.Add (moveAblePiece);
 							
 							}
 						}
@@ -90,12 +90,12 @@ public class ComputerAI : MonoBehaviour
 
 
 
-		if (getAblesFrom133.Count > 0) {
+		if (escapesFromThreat.Count > 0) {
 			
 			// Random.Range with int bounds excludes the upper bound, so every index is valid.
-			int rndPiece = UnityEngine.Random.Range(0, getAblesFrom133.Count);
+			int rndPiece = UnityEngine.Random.Range(0, escapesFromThreat.Count);
 
-			getAblesFrom133[rndPiece].PieceClicked();
+			escapesFromThreat[rndPiece].PieceClicked();
 
 			Debug.Log ("moved smartly.");
 
