@@ -505,104 +505,104 @@ public class LM_Global : MonoBehaviour
         int a = 0; //placed difference between two
         if (allPieceTemp.Count > 1 && allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
-            int nonAbs = allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID;
-            nonAbs = Mathf.Abs(nonAbs);
+            int oneWay = allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID;
+            oneWay = Mathf.Abs(oneWay);
             // Takes the shorter way round the 52-square loop. For example, ids 3 and 50 give 47
             // one way and 52-47=5 the other, so the distance is 5.
-            int other2 = 52 - nonAbs;
+            int otherWay = 52 - oneWay;
 
-            if (nonAbs > other2)
+            if (oneWay > otherWay)
             {
-                a = other2;
+                a = otherWay;
             }
             else
             {
-                a = nonAbs;
+                a = oneWay;
             }
         }
 
         int b = 0;//placed difference
         if (allPieceTemp.Count > 2 && allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
-            int nonAbs = allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID;
-            nonAbs = Mathf.Abs(nonAbs);
-            int other2 = 52 - nonAbs;
+            int oneWay = allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID;
+            oneWay = Mathf.Abs(oneWay);
+            int otherWay = 52 - oneWay;
 
-            if (nonAbs > other2)
+            if (oneWay > otherWay)
             {
-                b = other2;
+                b = otherWay;
             }
             else
             {
-                b = nonAbs;
+                b = oneWay;
             }
         }
 
         int c = 0; //placed difference
         if (allPieceTemp.Count > 3 && allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
-            int nonAbs = allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID;
-            nonAbs = Mathf.Abs(nonAbs);
-            int other2 = 52 - nonAbs;
+            int oneWay = allPieceTemp[0].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID;
+            oneWay = Mathf.Abs(oneWay);
+            int otherWay = 52 - oneWay;
 
-            if (nonAbs > other2)
+            if (oneWay > otherWay)
             {
-                c = other2;
+                c = otherWay;
             }
             else
             {
-                c = nonAbs;
+                c = oneWay;
             }
         }
 
         int d = 0;// placed difference
         if (allPieceTemp.Count > 2 && allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
-            int nonAbs = allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID;
-            nonAbs = Mathf.Abs(nonAbs);
-            int other2 = 52 - nonAbs;
+            int oneWay = allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID;
+            oneWay = Mathf.Abs(oneWay);
+            int otherWay = 52 - oneWay;
 
-            if (nonAbs > other2)
+            if (oneWay > otherWay)
             {
-                d = other2;
+                d = otherWay;
             }
             else
             {
-                d = nonAbs;
+                d = oneWay;
             }
         }
 
         int e = 0; //placed difference
         if (allPieceTemp.Count > 3 && allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
-            int nonAbs = allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID;
-            nonAbs = Mathf.Abs(nonAbs);
-            int other2 = 52 - nonAbs;
+            int oneWay = allPieceTemp[1].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID;
+            oneWay = Mathf.Abs(oneWay);
+            int otherWay = 52 - oneWay;
 
-            if (nonAbs > other2)
+            if (oneWay > otherWay)
             {
-                e = other2;
+                e = otherWay;
             }
             else
             {
-                e = nonAbs;
+                e = oneWay;
             }
         }
 
         int f = 0; //placed difference
         if (allPieceTemp.Count > 3 && allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID != 0 && allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID != 0)
         {
-            int nonAbs = allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID;
-            nonAbs = Mathf.Abs(nonAbs);
-            int other2 = 52 - nonAbs;
+            int oneWay = allPieceTemp[2].GetComponent<PieceScript>().currentlyPlacedID - allPieceTemp[3].GetComponent<PieceScript>().currentlyPlacedID;
+            oneWay = Mathf.Abs(oneWay);
+            int otherWay = 52 - oneWay;
 
-            if (nonAbs > other2)
+            if (oneWay > otherWay)
             {
-                f = other2;
+                f = otherWay;
             }
             else
             {
-                f = nonAbs;
+                f = oneWay;
             }
         }
 
