@@ -32,13 +32,13 @@ public class KeepSettingSortingLayers : MonoBehaviour
     {
         if (piece.currentlyPlacedID != 0)
         {
-            const float fifteen = 15f;
+            const int numberOfBands = 15;
             var y = transform.localPosition.y;
-            for (int i = 0; i < fifteen; i++)
+            for (int i = 0; i < numberOfBands; i++)
             {
                 if (y >= (-375 + (i * 50)) && y < (-375 + ((i + 1) * 50)))
                 {
-                    canvas.sortingOrder = 15 - i;
+                    canvas.sortingOrder = numberOfBands - i;
                     break;
                 }
             }
