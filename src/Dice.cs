@@ -266,7 +266,7 @@ public class Dice : MonoBehaviour
         diceTransform.localScale = new Vector3(1f, 1f, 1f);
         // Each frame waits at least 0.01 s, and never less than one rendered frame.
         float maxScale = 1.5f, tempScale = 1f, animationTime = 0.01f;
-        float offsetScale = (maxScale-tempScale) / (float)(allDiceAnimations.Count / 2);
+        float offsetScale = (maxScale-tempScale) / (allDiceAnimations.Count / 2);
         for (int i = 0; i < allDiceAnimations.Count; i++)
         {
             diceImage.sprite = allDiceAnimations[i];

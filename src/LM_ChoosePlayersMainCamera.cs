@@ -41,15 +41,15 @@ public class LM_ChoosePlayersMainCamera : MonoBehaviour {
         threePlayersButton = GameObject.Find("Canvas").transform.Find("3P").gameObject;
         fourPlayersButton = GameObject.Find("Canvas").transform.Find("4P").gameObject;
 
-        twoPlayers.transform.Find("Blue-Green Selection").transform.Find("Blue Name").gameObject.GetComponent<InputField>().text = string.Empty + GarvovoPrefs.GetString("Two1Name", "Player 1");
-        twoPlayers.transform.Find("Blue-Green Selection").transform.Find("Green Name").gameObject.GetComponent<InputField>().text = string.Empty + GarvovoPrefs.GetString("Two2Name", "Player 2");
-        twoPlayers.transform.Find("Red-Yellow Selection").transform.Find("Red Name").gameObject.GetComponent<InputField>().text = string.Empty + GarvovoPrefs.GetString("Two3Name", "Player 1");
-        twoPlayers.transform.Find("Red-Yellow Selection").transform.Find("Yellow Name").gameObject.GetComponent<InputField>().text = string.Empty + GarvovoPrefs.GetString("Two4Name", "Player 2");
+        twoPlayers.transform.Find("Blue-Green Selection").transform.Find("Blue Name").gameObject.GetComponent<InputField>().text = GarvovoPrefs.GetString("Two1Name", "Player 1");
+        twoPlayers.transform.Find("Blue-Green Selection").transform.Find("Green Name").gameObject.GetComponent<InputField>().text = GarvovoPrefs.GetString("Two2Name", "Player 2");
+        twoPlayers.transform.Find("Red-Yellow Selection").transform.Find("Red Name").gameObject.GetComponent<InputField>().text = GarvovoPrefs.GetString("Two3Name", "Player 1");
+        twoPlayers.transform.Find("Red-Yellow Selection").transform.Find("Yellow Name").gameObject.GetComponent<InputField>().text = GarvovoPrefs.GetString("Two4Name", "Player 2");
         // Three-player name keys run Three1Name to Three3Name, matching the
         // Three_PlayerNNameChanged listeners below.
         for (int i = 0; i < 3; i++)
         {
-            threePlayers.transform.Find("Player " + (i + 1)).Find("P" + (i + 1) + " Name").gameObject.GetComponent<InputField>().text = string.Empty + GarvovoPrefs.GetString("Three" + (i + 1) + "Name", "Player " + (i+1));
+            threePlayers.transform.Find("Player " + (i + 1)).Find("P" + (i + 1) + " Name").gameObject.GetComponent<InputField>().text = GarvovoPrefs.GetString("Three" + (i + 1) + "Name", "Player " + (i+1));
         }
         // Default piece per row is Blue, Red, Green. PlayButtonClicked saves these names unchanged
         // if no piece is clicked.
@@ -58,7 +58,7 @@ public class LM_ChoosePlayersMainCamera : MonoBehaviour {
         three_3_selectedGO = threePlayers.transform.Find("Player 3").Find("Green Piece").gameObject;
         for (int i = 0; i < 4; i++)
         {
-            fourPlayers.transform.Find("Player " + (i + 1)).Find("P" + (i + 1) + " Name").gameObject.GetComponent<InputField>().text = string.Empty + GarvovoPrefs.GetString("Four" + (i + 1) + "Name", "Player " + (i+1));
+            fourPlayers.transform.Find("Player " + (i + 1)).Find("P" + (i + 1) + " Name").gameObject.GetComponent<InputField>().text = GarvovoPrefs.GetString("Four" + (i + 1) + "Name", "Player " + (i+1));
         }
         // Start shows the two-player panel with the Blue-Green set chosen. So
         // twoBlueGreenSetSelected is true before any click.

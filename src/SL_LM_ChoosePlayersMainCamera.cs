@@ -41,10 +41,10 @@ public class SL_LM_ChoosePlayersMainCamera : MonoBehaviour {
         greenName = playerSelect.transform.Find("Green Name").gameObject;
         yellowName = playerSelect.transform.Find("Yellow Name").gameObject;
 
-        playerSelect.transform.Find("Blue Name").gameObject.GetComponent<InputField>().text = string.Empty + GarvovoPrefs.GetString("SL_P1_Name", "Player 1");
-        playerSelect.transform.Find("Red Name").gameObject.GetComponent<InputField>().text = string.Empty + GarvovoPrefs.GetString("SL_P2_Name", "Player 2");
-        playerSelect.transform.Find("Green Name").gameObject.GetComponent<InputField>().text = string.Empty + GarvovoPrefs.GetString("SL_P3_Name", "Player 3");
-        playerSelect.transform.Find("Yellow Name").gameObject.GetComponent<InputField>().text = string.Empty + GarvovoPrefs.GetString("SL_P4_Name", "Player 4");
+        playerSelect.transform.Find("Blue Name").gameObject.GetComponent<InputField>().text = GarvovoPrefs.GetString("SL_P1_Name", "Player 1");
+        playerSelect.transform.Find("Red Name").gameObject.GetComponent<InputField>().text = GarvovoPrefs.GetString("SL_P2_Name", "Player 2");
+        playerSelect.transform.Find("Green Name").gameObject.GetComponent<InputField>().text = GarvovoPrefs.GetString("SL_P3_Name", "Player 3");
+        playerSelect.transform.Find("Yellow Name").gameObject.GetComponent<InputField>().text = GarvovoPrefs.GetString("SL_P4_Name", "Player 4");
 
         
         NumberOfPlayersChnaged(twoPlayersButton);
